@@ -1,0 +1,14 @@
+using System;
+using Excel = Microsoft.Office.Interop.Excel;
+using Data_Converter;
+using System.Windows;
+using System.Security.Cryptography;
+using DravoRio;
+using Range = Microsoft.Office.Interop.Excel.Range;
+
+namespace DravoRio
+{
+    partial class MeasureProc
+    {
+    }
+}

@@ -1359,7 +1359,9 @@ namespace DravoRio
         {
             try
             {
-                if (obj != null)
+                // Only a COM object has a reference count to release; any other object is left to
+                // the garbage collector.
+                if (obj != null && Marshal.IsComObject(obj))
                 {
                     // ReleaseComObject returns the remaining reference count. The loop calls it
                     // until that count reaches zero, so the runtime callable wrapper lets go of

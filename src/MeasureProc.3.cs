@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Excel = Microsoft.Office.Interop.Excel;
 using DravoRio.Data;
 using DravoRio.UI;
-using DravoRio.TestSequence;
 using DravoRio.Instruments;
 
 namespace DravoRio

@@ -1,6 +1,5 @@
 using System;
 using Excel = Microsoft.Office.Interop.Excel;
-using Data_Converter;
 using System.Windows;
 using System.Security.Cryptography;
 using DravoRio;

@@ -108,9 +108,10 @@ namespace DravoRio
                 // run are kept. Failures are only logged.
                 ResultWb.Save();
                 ResultWb.Close();
-                // Releases the COM reference so Excel does not keep the workbook's proxy alive.
-                // ResultWb must not be used after this.
-                Marshal.ReleaseComObject(ResultWb);
+                // Releases the COM reference, when the workbook is a COM object, so Excel does not
+                // keep the workbook's proxy alive. ResultWb must not be used after this.
+                if (Marshal.IsComObject(ResultWb))
+                    Marshal.ReleaseComObject(ResultWb);
             }
             catch (Exception xe)
             {

@@ -2,6 +2,32 @@ using System;
 
 namespace DravoRio.Data
 {
+    /// <summary>
+    /// Instrument models named in cells B14 (SA) and B15 (SG) of the General sheet.
+    /// </summary>
+    public enum InstModel
+    {
+        FSV,
+        FSVA40,
+        CMW500,
+        SMBV100A,
+        SMBV100B
+    }
+
+    /// <summary>
+    /// DUT types read from the General sheet. BS and REPEATER_BS are the names the LTE spurious
+    /// code uses for the licensed base station.
+    /// </summary>
+    public enum DUTTYPE
+    {
+        BS_LICENSED,
+        BS_UNLICENSED,
+        REPEATER_ABOVE23,
+        REPEATER_BELOW23,
+        BS = BS_LICENSED,
+        REPEATER_BS = BS_LICENSED
+    }
+
     public class INST
     {
         public InstModel MODEL;

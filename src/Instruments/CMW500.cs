@@ -1,6 +1,5 @@
 using System;
 using DravoRio.UI;
-using DravoRio.Instruments.Setup;
 
 namespace DravoRio.Instruments
 {

@@ -8,6 +8,16 @@ using System.IO;
 
 namespace DravoRio.UI
 {
+    public enum LogType
+    {
+        Normal,
+        Info,
+        Error,
+        Debug,
+        Cmd,
+        Result
+    }
+
     public class LogEntry : PropertyChangedBase
     {
         public DateTime LogDate { get; set; }

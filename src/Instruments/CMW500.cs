@@ -86,7 +86,8 @@ namespace DravoRio.Instruments
 
         public override bool GenerateCWSignal(string CenterFreq, string level, ref string error)
         {          
-            return true;
+            // CW baseband mode, then frequency, level and output on as GenerateSignal sends them.
+            return VisaSend("SOUR:GPRF:GEN:BBM CW", ref error) && GenerateSignal("", CenterFreq, level, ref error);
         }
 
         public override bool GenerateSignal(string waveFile, string CenterFreq, string level, ref string error)
@@ -139,7 +140,10 @@ namespace DravoRio.Instruments
 
         public override bool GenerateNRSignal(string waveFile, string CenterFreq, string level, ref string error)  //NR 관련 기능
         {
-            return true;
+            // ARB baseband mode playing the step's wave file, then frequency, level and output on.
+            return SelectSigGen(ref error)
+                && VisaSend("SOUR:GPRF:GEN:ARB:FILE '" + waveFile + "'", ref error)
+                && GenerateSignal(waveFile, CenterFreq, level, ref error);
         }
 
         public override void StopSignal()

@@ -225,6 +225,7 @@ namespace DravoRio {
 			measureParams.TraceMode = _NrConfig.TxOobSettings.TraceMode;
 			measureParams.SweepPoints = _NrConfig.TxOobSettings.SweepPoints;
 			measureParams.SweepCount = _NrConfig.TxOobSettings.SweepCount;
+			measureParams.SweepTime = _NrConfig.TxOobSettings.SweepTime;
 			measureParams.GateDelay = testStep.GateDelay;
 			measureParams.GateLength = testStep.GateLength;
 			measureParams.GateDelay = testStep.GateDelay;

@@ -382,6 +382,7 @@ namespace DravoRio
             param.TraceMode = config.TxOobSettings.TraceMode;
             param.SweepPoints = config.TxOobSettings.SweepPoints;
             param.SweepCount = config.TxOobSettings.SweepCount;
+            param.SweepTime = config.TxOobSettings.SweepTime;
 
             int bwindex = config.GetLteBandwidthIndex(testStep.BandWidth);
             if (bwindex < 0)

@@ -625,11 +625,11 @@ namespace DravoRio
             // Analyzer Parameters
             MeasureParam semParam = new MeasureParam();
             semParam.CenterFreq = testStep.Frequency;
-            // The RX measurement reuses the TX SPU analyzer settings for detector, trace mode and
-            // sweep; there is no separate RX block in the config.
+            // Trace mode and sweep count come from the RX block; the detector and sweep time are
+            // the TX SPU ones.
             semParam.Detector = config.TxSpuSettings.Detector;
-            semParam.TraceMode = config.TxSpuSettings.TraceMode;
-            semParam.SweepCount = config.TxSpuSettings.SweepCount;
+            semParam.TraceMode = config.RxSpuSettings.TraceMode;
+            semParam.SweepCount = config.RxSpuSettings.SweepCount;
             semParam.SweepTime = config.TxSpuSettings.SweepTime;
 
             List<SemRangeParam> semParamRange = new List<SemRangeParam>();

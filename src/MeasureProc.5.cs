@@ -262,6 +262,7 @@ namespace DravoRio
             paramMeasure_OOB.TraceMode = wConfig.OobSettings.TraceMode;
             paramMeasure_OOB.SweepPoints = wConfig.OobSettings.SweepPoints;
             paramMeasure_OOB.SweepCount = wConfig.OobSettings.SweepCount;
+            paramMeasure_OOB.SweepTime = wConfig.OobSettings.SweepTime;
             
             // The Mask_OOB members are parallel arrays indexed by range. Each must hold at least
             // RangeCount entries.

@@ -741,9 +741,9 @@ namespace DravoRio.Data
         /// <summary>
         /// Fills mask_config[band, bw] for bw = 0 .. bw_count - 1, each with range_count ranges.
         /// The row is IDX.ROW + bw_offset * bw + field, so each bandwidth is a vertically stacked
-        /// block. The column is IDX.COL + Band_Offset * band + range, so Band_Offset is multiplied
-        /// by the band slot. For example, IDX (27, 2), bw_offset 18, band 2, Band_Offset 10 and bw
-        /// 1 put FreqStart at row 45, column 22. Bandwidths at bw_count and above are not touched.
+        /// block. The column is IDX.COL + Band_Offset + range, so Band_Offset is the block's column
+        /// offset. For example, IDX (27, 2), bw_offset 18, Band_Offset 10 and bw 1 put FreqStart at
+        /// row 45, column 12. Bandwidths at bw_count and above are not touched.
         /// </summary>
         private void SetTxSpu(MaskConfig[,] mask_config, int band, int bw_count, int range_count, object[,] values, Index IDX, int bw_offset, int Band_Offset)
         {
@@ -753,31 +753,31 @@ namespace DravoRio.Data
                 for (int offset = 0; offset < range_count; offset++)
                 {
                     // Appends "MHz" with no space, matching the OOB masks.
-                    mask_config[band, bw].FreqStart[offset] = values[IDX.ROW + bw_offset * bw, IDX.COL + Band_Offset * band + offset] != null ? values[IDX.ROW + bw_offset * bw, IDX.COL + Band_Offset * band + offset].ToString() + "MHz" : "";
-                    mask_config[band, bw].FreqEnd[offset] = values[IDX.ROW + bw_offset * bw + 1, IDX.COL + Band_Offset * band + offset] != null ? values[IDX.ROW + bw_offset * bw + 1, IDX.COL + Band_Offset * band + offset].ToString() + "MHz" : "";
-                    mask_config[band, bw].RBW[offset] = values[IDX.ROW + bw_offset * bw + 2, IDX.COL + Band_Offset * band + offset] != null ? values[IDX.ROW + bw_offset * bw + 2, IDX.COL + Band_Offset * band + offset].ToString() : "";
-                    mask_config[band, bw].VBW[offset] = values[IDX.ROW + bw_offset * bw + 3, IDX.COL + Band_Offset * band + offset] != null ? values[IDX.ROW + bw_offset * bw + 3, IDX.COL + Band_Offset * band + offset].ToString() : "";
-                    mask_config[band, bw].SweepTimeMode[offset] = values[IDX.ROW + bw_offset * bw + 4, IDX.COL + Band_Offset * band + offset] != null ? values[IDX.ROW + bw_offset * bw + 4, IDX.COL + Band_Offset * band + offset].ToString() : "";
-                    mask_config[band, bw].SweepTime[offset] = values[IDX.ROW + bw_offset * bw + 5, IDX.COL + Band_Offset * band + offset] != null ? values[IDX.ROW + bw_offset * bw + 5, IDX.COL + Band_Offset * band + offset].ToString() : "";
-                    mask_config[band, bw].Detector[offset] = values[IDX.ROW + bw_offset * bw + 6, IDX.COL + Band_Offset * band + offset] != null ? values[IDX.ROW + bw_offset * bw + 6, IDX.COL + Band_Offset * band + offset].ToString() : "";
-                    mask_config[band, bw].ReferenceLevel[offset] = values[IDX.ROW + bw_offset * bw + 7, IDX.COL + Band_Offset * band + offset] != null ? values[IDX.ROW + bw_offset * bw + 7, IDX.COL + Band_Offset * band + offset].ToString() : "";
-                    mask_config[band, bw].AttenMode[offset] = values[IDX.ROW + bw_offset * bw + 8, IDX.COL + Band_Offset * band + offset] != null ? values[IDX.ROW + bw_offset * bw + 8, IDX.COL + Band_Offset * band + offset].ToString() : "";
-                    mask_config[band, bw].InternalAtten[offset] = values[IDX.ROW + bw_offset * bw + 9, IDX.COL + Band_Offset * band + offset] != null ? values[IDX.ROW + bw_offset * bw + 9, IDX.COL + Band_Offset * band + offset].ToString() : "";
-                    mask_config[band, bw].SweepPoint[offset] = values[IDX.ROW + bw_offset * bw + 10, IDX.COL + Band_Offset * band + offset] != null ? values[IDX.ROW + bw_offset * bw + 10, IDX.COL + Band_Offset * band + offset].ToString() : "";
+                    mask_config[band, bw].FreqStart[offset] = values[IDX.ROW + bw_offset * bw, IDX.COL + Band_Offset + offset] != null ? values[IDX.ROW + bw_offset * bw, IDX.COL + Band_Offset + offset].ToString() + "MHz" : "";
+                    mask_config[band, bw].FreqEnd[offset] = values[IDX.ROW + bw_offset * bw + 1, IDX.COL + Band_Offset + offset] != null ? values[IDX.ROW + bw_offset * bw + 1, IDX.COL + Band_Offset + offset].ToString() + "MHz" : "";
+                    mask_config[band, bw].RBW[offset] = values[IDX.ROW + bw_offset * bw + 2, IDX.COL + Band_Offset + offset] != null ? values[IDX.ROW + bw_offset * bw + 2, IDX.COL + Band_Offset + offset].ToString() : "";
+                    mask_config[band, bw].VBW[offset] = values[IDX.ROW + bw_offset * bw + 3, IDX.COL + Band_Offset + offset] != null ? values[IDX.ROW + bw_offset * bw + 3, IDX.COL + Band_Offset + offset].ToString() : "";
+                    mask_config[band, bw].SweepTimeMode[offset] = values[IDX.ROW + bw_offset * bw + 4, IDX.COL + Band_Offset + offset] != null ? values[IDX.ROW + bw_offset * bw + 4, IDX.COL + Band_Offset + offset].ToString() : "";
+                    mask_config[band, bw].SweepTime[offset] = values[IDX.ROW + bw_offset * bw + 5, IDX.COL + Band_Offset + offset] != null ? values[IDX.ROW + bw_offset * bw + 5, IDX.COL + Band_Offset + offset].ToString() : "";
+                    mask_config[band, bw].Detector[offset] = values[IDX.ROW + bw_offset * bw + 6, IDX.COL + Band_Offset + offset] != null ? values[IDX.ROW + bw_offset * bw + 6, IDX.COL + Band_Offset + offset].ToString() : "";
+                    mask_config[band, bw].ReferenceLevel[offset] = values[IDX.ROW + bw_offset * bw + 7, IDX.COL + Band_Offset + offset] != null ? values[IDX.ROW + bw_offset * bw + 7, IDX.COL + Band_Offset + offset].ToString() : "";
+                    mask_config[band, bw].AttenMode[offset] = values[IDX.ROW + bw_offset * bw + 8, IDX.COL + Band_Offset + offset] != null ? values[IDX.ROW + bw_offset * bw + 8, IDX.COL + Band_Offset + offset].ToString() : "";
+                    mask_config[band, bw].InternalAtten[offset] = values[IDX.ROW + bw_offset * bw + 9, IDX.COL + Band_Offset + offset] != null ? values[IDX.ROW + bw_offset * bw + 9, IDX.COL + Band_Offset + offset].ToString() : "";
+                    mask_config[band, bw].SweepPoint[offset] = values[IDX.ROW + bw_offset * bw + 10, IDX.COL + Band_Offset + offset] != null ? values[IDX.ROW + bw_offset * bw + 10, IDX.COL + Band_Offset + offset].ToString() : "";
                     // Limit rows are field offsets 13 and 14, skipping 11 and 12, the same as the
                     // DL spurious layout.
-                    mask_config[band, bw].ABSLimitStart[offset] = values[IDX.ROW + bw_offset * bw + 13, IDX.COL + Band_Offset * band + offset] != null ? values[IDX.ROW + bw_offset * bw + 13, IDX.COL + Band_Offset * band + offset].ToString() : "";
-                    mask_config[band, bw].ABSLimitStop[offset] = values[IDX.ROW + bw_offset * bw + 14, IDX.COL + Band_Offset * band + offset] != null ? values[IDX.ROW + bw_offset * bw + 14, IDX.COL + Band_Offset * band + offset].ToString() : "";
+                    mask_config[band, bw].ABSLimitStart[offset] = values[IDX.ROW + bw_offset * bw + 13, IDX.COL + Band_Offset + offset] != null ? values[IDX.ROW + bw_offset * bw + 13, IDX.COL + Band_Offset + offset].ToString() : "";
+                    mask_config[band, bw].ABSLimitStop[offset] = values[IDX.ROW + bw_offset * bw + 14, IDX.COL + Band_Offset + offset] != null ? values[IDX.ROW + bw_offset * bw + 14, IDX.COL + Band_Offset + offset].ToString() : "";
                 }
             }
         }
 
         /// <summary>
         /// UL spurious masks. They come from one table anchored at row 27, column 2, with 18-row
-        /// bandwidth blocks. Each call's column is 2 + Band_Offset * slot. For example, slot 5
-        /// Plot1 uses 2 + 43 * 5 = 217, and slot 3 uses 2 + 22 * 3 = 68. The grid must be wide and
-        /// tall enough for every call, or indexing throws. dutType does not change the layout. The
-        /// method always returns true.
+        /// bandwidth blocks. Each call's column is 2 + its offset, the block columns of the DL R
+        /// layout: for example, slot 5 Plot1 uses 2 + 43 = 45, and slot 3 uses 2 + 22 = 24. The
+        /// grid must be wide and tall enough for every call, or indexing throws. dutType does not
+        /// change the layout. The method always returns true.
         /// </summary>
         public bool ReadMaskTxSpuSettingsUL(object[,] values, DUTTYPE dutType)
         {
@@ -789,7 +789,7 @@ namespace DravoRio.Data
             // Slots 0 and 1: four bandwidths, three ranges, columns 2..4 and 7..9.
             for(i = 0; i < 2; i++)
             {
-                SetTxSpu(Mask_TxSpu_UL_Plot1, i, 4, 3, values, idx, bw_offset, row_offset);
+                SetTxSpu(Mask_TxSpu_UL_Plot1, i, 4, 3, values, idx, bw_offset, row_offset * i);
             }
 
             // Slot 2 reads only bandwidths 0 and 1 (5M and 10M).

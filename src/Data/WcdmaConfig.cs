@@ -659,6 +659,9 @@ namespace DravoRio.Data
                     Mask_RxSpu_Plot2[nIdx].ABSLimitStart[I] = values[settingMskRxSpu.ROW + 13, settingMskRxSpu.COL + nOff + I] != null ? values[settingMskRxSpu.ROW + 13, settingMskRxSpu.COL + nOff + I].ToString() : "";
                     Mask_RxSpu_Plot2[nIdx].ABSLimitStop[I] = values[settingMskRxSpu.ROW + 14, settingMskRxSpu.COL + nOff + I] != null ? values[settingMskRxSpu.ROW + 14, settingMskRxSpu.COL + nOff + I].ToString() : "";
                 }
+
+                // The next table follows two empty columns: PC3 starts at column 18 (offset 16).
+                nOffset = nOffset + 9;
             }
             #endregion
 

@@ -1,3 +1,5 @@
+using System;
+using System.Text.RegularExpressions;
 using DravoRio.Data;
 using Xunit;
 
@@ -13,6 +15,19 @@ namespace DravoRio.Tests
         public void RemoveUnitCharacterScalesByTheUnitLetter(string input, string expected)
         {
             Assert.Equal(expected, new ConfigBase().RemoveUnitCharacter(input));
+        }
+
+        [Fact]
+        public void MakeResultFileNameJoinsTheFieldsInOrderUnderTheOutputFolder()
+        {
+            var general = new GeneralConfig
+            {
+                OutputFolder = "Result", ModelName = "M1", strDutType = "BS(Licensed)", Certification = "KC", Standard = "LTE",
+                Direction = "DL", Temperature = "NT", Voltage = "NV", AntPort = "ANT1", PowerClass = "PC1"
+            };
+
+            string expected = Regex.Escape(Environment.CurrentDirectory + "\\Result\\M1_BS(Licensed)_KC_LTE_DL_NT_NV_ANT1_PC1_") + @"\d{4}-\d{4}\.xlsx";
+            Assert.Matches("^" + expected + "$", general.MakeResultFileName());
         }
     }
 }

@@ -117,10 +117,15 @@ namespace Microsoft.Office.Interop.Excel
             Cells = new Range(sheet.Range(1, 1, XLHelper.MaxRowNumber, XLHelper.MaxColumnNumber));
         }
 
+        public Range UsedRange => new Range(UsedArea(sheet));
+
         /// <summary>
         /// The area that holds values or formatting, A1 alone on an empty sheet.
         /// </summary>
-        public Range UsedRange => new Range(sheet.RangeUsed(XLCellsUsedOptions.All) ?? sheet.Range("A1"));
+        internal static IXLRange UsedArea(IXLWorksheet sheet)
+        {
+            return sheet.RangeUsed(XLCellsUsedOptions.All) ?? sheet.Range("A1");
+        }
 
         public SheetRanges Range { get; }
 
@@ -223,8 +228,7 @@ namespace Microsoft.Office.Interop.Excel
         /// </summary>
         public Range SpecialCells(XlCellType Type)
         {
-            IXLWorksheet sheet = XlRange.Worksheet;
-            return new Range((sheet.RangeUsed(XLCellsUsedOptions.All) ?? sheet.Range("A1")).LastCell().AsRange());
+            return new Range(Worksheet.UsedArea(XlRange.Worksheet).LastCell().AsRange());
         }
 
         /// <summary>

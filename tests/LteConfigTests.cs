@@ -35,11 +35,11 @@ namespace DravoRio.Tests
         {
             var values = Grid.Make(71, 40, (41, 6, 2115), (35, 31, -13), (5, 40, 1925));
             var dl = new LteConfig();
-            dl.ReadOOBSettings(values, "DL", "");
+            Assert.True(dl.ReadOOBSettings(values, "DL", ""));
             var ul = new LteConfig();
-            ul.ReadOOBSettings(values, "UL", "");
+            Assert.True(ul.ReadOOBSettings(values, "UL", ""));
             var other = new LteConfig();
-            other.ReadOOBSettings(values, "ul", "");
+            Assert.False(other.ReadOOBSettings(values, "ul", ""));
 
             Assert.Equal(5, dl.Mask_OOB_DL[2].RangeCount);
             Assert.Equal("2115MHz", dl.Mask_OOB_DL[2].FreqStart[4]);

@@ -37,7 +37,7 @@ namespace DravoRio.Tests
         public void ReadOOBSettingsReadsTheDirectionsTablePerBandwidth(string direction, int rangeCount, string expected)
         {
             var config = new NrConfig();
-            config.ReadOOBSettings(Grid.Make(179, 47, (39, 2, 3500), (39, 39, 3300)), direction, "");
+            Assert.True(config.ReadOOBSettings(Grid.Make(179, 47, (39, 2, 3500), (39, 39, 3300)), direction, ""));
 
             Assert.Equal(rangeCount, config.Mask_OOB[2].RangeCount);
             Assert.Equal(expected, config.Mask_OOB[2].FreqStart[0]);

@@ -9,8 +9,8 @@ namespace DravoRio.Tests
         public void ReadSASettingsFillsEachBlockAndTheDownlinkSpuriousPairWins()
         {
             var config = new WcdmaConfig();
-            config.ReadSASettings(Grid.Make(65, 2,
-                (2, 2, "10MHz"), (14, 2, 7.5), (32, 2, "3.84MHz"), (47, 2, "10MHz"), (57, 2, "AUTO"), (60, 2, "UL trace"), (64, 2, "DL trace")));
+            Assert.True(config.ReadSASettings(Grid.Make(65, 2,
+                (2, 2, "10MHz"), (14, 2, 7.5), (32, 2, "3.84MHz"), (47, 2, "10MHz"), (57, 2, "AUTO"), (60, 2, "UL trace"), (64, 2, "DL trace"))));
 
             Assert.Equal("10MHz", config.FeSettings.Span);
             Assert.Equal("7.5", config.ObwSettings.Span);
@@ -26,7 +26,7 @@ namespace DravoRio.Tests
         public void ReadOOBSettingsTakesTheDirectionsOwnTable(string direction, string expected)
         {
             var config = new WcdmaConfig();
-            config.ReadOOBSettings(Grid.Make(40, 22, (5, 2, 1000), (23, 2, 2110), (5, 14, 1920)), direction, "PC2");
+            Assert.True(config.ReadOOBSettings(Grid.Make(40, 22, (5, 2, 1000), (23, 2, 2110), (5, 14, 1920)), direction, "PC2"));
 
             Assert.Equal(9, config.Mask_OOB.RangeCount);
             Assert.Equal(expected, config.Mask_OOB.FreqStart[0]);

@@ -262,6 +262,7 @@ namespace DravoRio.Data
                         Mask_OOB_DL[bw].ABSLimitStop[range] = values[(offset * bw) + idx.ROW + 12, idx.COL + range] != null ? values[(offset * bw) + idx.ROW + 12, idx.COL + range].ToString() : "";
                     }
                 }
+                result = true;
             }
             else if (direction.Equals("UL"))
             {
@@ -310,6 +311,7 @@ namespace DravoRio.Data
                     Mask_OOB_UL_5M.ABSLimitStart[range] = values[idx.ROW + 11, idx.COL + range] != null ? values[idx.ROW + 11, idx.COL + range].ToString() : "";
                     Mask_OOB_UL_5M.ABSLimitStop[range] = values[idx.ROW + 12, idx.COL + range] != null ? values[idx.ROW + 12, idx.COL + range].ToString() : "";
                 }
+                result = true;
             }
 
             return result;

@@ -255,6 +255,7 @@ namespace DravoRio.Data
 
                 
             }
+            retVal = true;
             return retVal;
         }
 

@@ -109,8 +109,7 @@ namespace DravoRio.Data
         /// <returns></returns>
         public bool ReadSASettings(object[,] values)
         {
-            // This value is not changed anywhere below, so callers get it back exactly as set
-            // here.
+            // Set to true once every block below has been read.
             bool bResult = false;
 
             //Read WCDMA Test Setting FE
@@ -216,6 +215,7 @@ namespace DravoRio.Data
             // fields, so TxSpuSettings holds the DL values when this method returns.
             this.TxSpuSettings.TraceMode = values[settingDlTxSpu.ROW, settingDlTxSpu.COL] != null ? values[settingDlTxSpu.ROW, settingDlTxSpu.COL].ToString() : "";
             this.TxSpuSettings.SweepCount = values[settingDlTxSpu.ROW + 1, settingDlTxSpu.COL] != null ? values[settingDlTxSpu.ROW + 1, settingDlTxSpu.COL].ToString() : "";
+            bResult = true;
 
             return bResult;
         }
@@ -280,6 +280,7 @@ namespace DravoRio.Data
                 Mask_OOB.ABSLimitStart[nIdx] = values[rowOffset * tableIdx + settingPC1_OOB.ROW + 11, settingPC1_OOB.COL + colOffset + nIdx] != null ? values[rowOffset * tableIdx + settingPC1_OOB.ROW + 11, settingPC1_OOB.COL + colOffset + nIdx].ToString() : "";
                 Mask_OOB.ABSLimitStop[nIdx] = values[rowOffset * tableIdx + settingPC1_OOB.ROW + 12, settingPC1_OOB.COL + colOffset + nIdx] != null ? values[rowOffset * tableIdx + settingPC1_OOB.ROW + 12, settingPC1_OOB.COL + colOffset + nIdx].ToString() : "";
             }
+            bResult = true;
             
             return bResult;
         }

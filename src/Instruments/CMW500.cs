@@ -33,7 +33,7 @@ namespace DravoRio.Instruments
             if (!rcv.Contains("CMW"))
             {
                 msg = "선택된 장비 모델명을 확인하십시오. \n Exp : CMW.  \n Gotten: " + rcv;                    
-                return ret;
+                return false;
             }
 
             return ret;
@@ -78,9 +78,9 @@ namespace DravoRio.Instruments
 
         public bool SelectSigGen(ref string error)
         {
-            VisaSend("SOUR:GPRF:GEN:BBM ARB", ref error);
+            bool ret = VisaSend("SOUR:GPRF:GEN:BBM ARB", ref error);
 
-            return true;
+            return ret;
         }
 
 
@@ -102,8 +102,9 @@ namespace DravoRio.Instruments
                 ret &= VisaQuery("SOURce:GPRF:GENerator:RFSettings:FREQuency?", ref rcv, ref error);
 
                 // The readback is in Hz and is compared as text, e.g. 1842500000 becomes
-                // "1842.5MHz", so it matches only a CenterFreq written in that exact form.
-                if ((Convert.ToDouble(rcv) / 1000000).ToString() + "MHz" == CenterFreq)
+                // "1842.5MHz", so it matches only a CenterFreq written in that exact form. A failed
+                // query gives no readback, so the frequency is then sent again and ret stays false.
+                if (ret && (Convert.ToDouble(rcv) / 1000000).ToString() + "MHz" == CenterFreq)
                 {
                     ret = true;
                 }
@@ -111,13 +112,15 @@ namespace DravoRio.Instruments
                 {
                     // When the texts differ, the frequency is sent again with "MHz" appended to
                     // CenterFreq.
-                    ret = VisaSend("SOURce:GPRF:GENerator:RFSettings:FREQuency " + CenterFreq + "MHz", ref error);
+                    ret &= VisaSend("SOURce:GPRF:GENerator:RFSettings:FREQuency " + CenterFreq + "MHz", ref error);
                 }
 
 
                 ret &= VisaQuery("SOURce:GPRF:GENerator:RFSettings:LEVel?", ref rcv, ref error);
 
-                double numdata = Convert.ToDouble(rcv);
+                // After any failure no reading is compared (NaN matches no level), so the level is
+                // sent again and ret stays false.
+                double numdata = ret ? Convert.ToDouble(rcv) : double.NaN;
                 // The level is also compared as text, so "-30" matches a reading of -30 while
                 // "-30.0" does not and triggers a resend.
                 if (numdata.ToString() == level)

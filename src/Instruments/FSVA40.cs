@@ -334,13 +334,14 @@ namespace DravoRio.Instruments
             }
             string error = "";
 
-            // The loop ends only when the reply matches this exact string, including the newline.
-            // Any other format for the "no error" reply loops forever. Each attempt waits 500 ms.
-            while (error != "0,\"No error\"\n")
+            // The loop ends when the reply contains "No error", or when the error query fails.
+            // Each attempt waits 500 ms.
+            while (error.IndexOf("No error") < 0)
             {
                 retVal &= VisaSend(String.Format("INP:ATT {0}", attenCalc), ref ret);
                 Thread.Sleep(500);
-                VisaQuery("SYST:ERR?", ref error, ref ret);
+                if (!VisaQuery("SYST:ERR?", ref error, ref ret))
+                    break;
 
                 if (error.IndexOf("No error") < 0)
                 {
@@ -1057,8 +1058,8 @@ namespace DravoRio.Instruments
                 retVal &= VisaSend(string.Format("SENSe1:ESP:RANGe{0}:BANDwidth:VIDeo {1}", i + 1, semParamList[i].VBW), ref error);
                 if (semParamList[i].SweeptimeMode.ToUpper() != "AUTO" && semParamList[i].SweepTime.ToUpper() != "DEFAULT")
                 {
-                    // The global sweep time from param is used here, not the per-range SweepTime.
-                    retVal &= VisaSend("SWEep:TIME " + param.SweepTime, ref error);
+                    // The range's own sweep time.
+                    retVal &= VisaSend(String.Format("SENSe1:ESP:RANGe{0}:SWEep:TIME {1}", i + 1, semParamList[i].SweepTime), ref error);
                 }
 
                 retVal &= VisaSend(string.Format("SENSe1:ESP:RANGe{0}:Limit:ABS:STARt {1}", i + 1, semParamList[i].ABSLimitStart), ref error);
@@ -1183,7 +1184,7 @@ namespace DravoRio.Instruments
                 retVal &= VisaSend(@"MMEM:DATA? 'C:\bk.png'", ref err);
 
                 // The block must fit in this fixed 100000-byte buffer. A larger size makes the
-                // Read below throw, and the catch then only logs the error.
+                // Read below throw, and the capture then fails.
                 byte[] buffer = new byte[100000];
 
                 // Termination is turned off before the binary read so that a newline byte inside
@@ -1213,7 +1214,7 @@ namespace DravoRio.Instruments
 
                 using (BinaryWriter writer = new BinaryWriter(File.Open(filePath, FileMode.Create)))
                 {
-                    writer.Write(buffer);
+                    writer.Write(buffer, 0, size);
                 }
                 Thread.Sleep(1000);
                 retVal &= VisaSend("MMEM:DEL \"C:\\bk.png\"", ref err);
@@ -1221,6 +1222,10 @@ namespace DravoRio.Instruments
             catch (Exception ex)
             {
                 Log(LogType.Debug, ex.Message);
+                // A binary read that failed would otherwise leave termination off for every later
+                // query.
+                visaSession.TerminationCharacterEnabled = true;
+                retVal = false;
             }
 
             ClearError();

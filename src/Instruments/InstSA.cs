@@ -77,10 +77,10 @@ namespace DravoRio.Instruments
                                     // array.
                                     var data = line.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
 
-                                    // Skips short lines and comment lines starting with // or #; a
-                                    // line of three or more characters with no comma still reaches
-                                    // data[1] and throws, ending the whole load.
-                                    if (line.Length < 3 || data[0].Contains("//") || data[0].Contains("#") || data[0].Length == 0 || data[1].Length == 0)
+                                    // Skips short lines, lines with fewer than two values, comment
+                                    // lines starting with // or #, and a header whose first field is
+                                    // not a number.
+                                    if (line.Length < 3 || data.Length < 2 || !double.TryParse(data[0], out _) || data[0].Contains("//") || data[0].Contains("#") || data[0].Length == 0 || data[1].Length == 0)
                                         continue;
 
                                     LossData obj = new LossData();
@@ -117,15 +117,15 @@ namespace DravoRio.Instruments
         }
 
         /// <summary>
-        /// Picks an SI prefix from the digit count: 2500000 gives log about 7.4, so "2.50M" plus
-        /// unit; values below 1000 stay unscaled.
+        /// Picks an SI prefix from the digit count: 2500000 has 7 digits, so "2.50M" plus unit;
+        /// values below 1000 stay unscaled.
         /// </summary>
         public string GetUnitString(double value, string unit)
         {
             string result = "";
             // Zero gives log of negative infinity, which falls into the first branch and prints
             // "0.00".
-            double log = Math.Log10(Math.Abs(value)) + 1;
+            double log = Math.Floor(Math.Log10(Math.Abs(value))) + 1;
             if (log <= 3)
                 result = value.ToString("F2") + unit;
             else if (log > 3 && log <= 6)

@@ -32,9 +32,7 @@ namespace DravoRio.Instruments
             else
             {
                 msg = "선택된 장비 모델명을 확인하십시오. \n Exp : SMBV100.  \n Gotten: " + outMsg;
-                // bResult is true here, so a model mismatch still reports success with msg holding
-                // the warning.
-                return bResult;
+                return false;
             }
         }
 

@@ -127,7 +127,7 @@ namespace DravoRio.Instruments
                 error = ex.Message;
                 Log(LogType.Error, "[ERR] " + error);
             }
-            catch (NullReferenceException ex)
+            catch (Exception ex)
             {
                 error = ex.Message;
                 Log(LogType.Error, "[ERR] " + error);

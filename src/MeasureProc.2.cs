@@ -143,14 +143,15 @@ namespace DravoRio {
 				DistType = "VID";
 
 			string nrPngPath = MakeNrPlotName(testStep);
-			if (objInstSA.MeasureSpuriousEmission(measureParam, true, mainWindow.generalConfig.TxLossFilePath, true, DistType, ACLR_RangeList, this.StopCmdEvent, nrPngPath, ref result))
+			bool ret = objInstSA.MeasureSpuriousEmission(measureParam, true, mainWindow.generalConfig.TxLossFilePath, true, DistType, ACLR_RangeList, this.StopCmdEvent, nrPngPath, ref result);
+			if (ret)
 			{
-				WriteAclr2(ACLR_RangeList[1].StartFreq, result, cellPos, flowIdx, nrPngPath);
+				ret = WriteAclr2(ACLR_RangeList[1].StartFreq, result, cellPos, flowIdx, nrPngPath);
 				
 			}
-			// This returns true whether or not the measurement or the report write succeeded; only
-			// the bandwidth and SCS checks return false.
-			return true;
+			// False when the measurement or the report write fails, or a bandwidth or SCS check
+			// fails.
+			return ret;
 		}
 
 		bool WriteAclr2(string semParamRange2start, string result, string cellPos, int flowIdx, string pngPath)
@@ -342,6 +343,7 @@ namespace DravoRio {
 							catch (Exception ex)
 							{
 								mainWindow.DisplayLog(LogType.Error, lastSheetName + " 시트 열기 실패 : " + ex.Message);
+								ret = false;
 								break;
 							}
 						}
@@ -446,7 +448,8 @@ namespace DravoRio {
 				DistType = "VID";
 
 			string nrPngPath = MakeNrPlotName(testStep);
-			if (objInstSA.MeasureSpuriousEmission(measureParam, true, mainWindow.generalConfig.TxLossFilePath, true, DistType, Spu_RangeList, this.StopCmdEvent, nrPngPath, ref result))
+			bool ret = objInstSA.MeasureSpuriousEmission(measureParam, true, mainWindow.generalConfig.TxLossFilePath, true, DistType, Spu_RangeList, this.StopCmdEvent, nrPngPath, ref result);
+			if (ret)
 			{
 				if (cellPos == "")
 				{
@@ -462,7 +465,7 @@ namespace DravoRio {
 				mainWindow.UpdateFlowResult(flowIdx, tempResult.TrimEnd(','));
 			}
 
-			return true;
+			return ret;
 
 		}
 
@@ -527,7 +530,7 @@ namespace DravoRio {
 					mainWindow.DisplayLog(LogType.Error, "결과값 저장 위치를 설정하세요.");
 					return false;
 				}
-				WriteRxSpu(RXSpu_RangeList[1].StartFreq, result, cellPos, flowIdx, nrPngPath);
+				ret = WriteRxSpu(RXSpu_RangeList[1].StartFreq, result, cellPos, flowIdx, nrPngPath);
 			}
 			return ret;
 		}

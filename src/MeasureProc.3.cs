@@ -62,13 +62,13 @@ namespace DravoRio
                 try
                 {
                     sheetname = cellData[0].Trim();
-                    // If the sheet cannot be opened, xlWorksheet stays null and Report and the
-                    // flow update still run with it.
+                    // If the sheet cannot be opened, nothing is written and the step fails.
                     xlWorksheet = ResultWb.Sheets[sheetname];
                 }
                 catch(Exception ex)
                 {
                     mainWindow.DisplayLog(LogType.Error, sheetname + " 시트 열기 실패 : " + ex.Message);
+                    return false;
                 }
 
                 // Result Report
@@ -142,6 +142,7 @@ namespace DravoRio
                 catch(Exception ex)
                 {
                     mainWindow.DisplayLog(LogType.Error, sheetname + " 시트 열기 실패 : " + ex.Message);
+                    return false;
                 }
 
                 // The analyzer returns OBW in Hz; it is reported in MHz with two decimals, e.g.
@@ -219,6 +220,7 @@ namespace DravoRio
                 catch(Exception ex)
                 {
                     mainWindow.DisplayLog(LogType.Error, sheetname + " 시트 열기 실패 : " + ex.Message);
+                    return false;
                 }
 
                 // The trailing newline from the instrument reply is removed before parsing; a
@@ -305,6 +307,7 @@ namespace DravoRio
                 catch(Exception ex)
                 {
                     mainWindow.DisplayLog(LogType.Error, cellPosName + " 시트 열기 실패 : " + ex.Message);
+                    return false;
                 }
 
                 // 2개의 값을 쉼표로 구분되는 하나의 문자열로 읽어옴
@@ -564,7 +567,9 @@ namespace DravoRio
                             {
                                 mainWindow.DisplayLog(LogType.Error, sheetCompare + " 시트 열기 실패 : " + ex.Message);
                                 // On a failed sheet open the loop stops, leaving later cells
-                                // unwritten; cells already written stay in the report.
+                                // unwritten and the step failed; cells already written stay in
+                                // the report.
+                                retValue = false;
                                 break;
                             }
 

@@ -674,9 +674,8 @@ namespace DravoRio
                     mainWindow.DisplayLog(LogType.Error, "결과값 저장 위치를 설정하세요.");
                     return false;
                 }
-                // The bool returned by WriteRxSpu is ignored, so an Excel write failure still
-                // leaves this method returning the measurement result.
-                WriteRxSpu(semParamRange[1].StartFreq, result, cellPos, flowIdx, plotName);
+                // An Excel write failure makes the step fail.
+                rtnVal = WriteRxSpu(semParamRange[1].StartFreq, result, cellPos, flowIdx, plotName);
             }
 
             return rtnVal;
@@ -932,9 +931,8 @@ namespace DravoRio
                 }
                 catch (System.Exception e)
                 {
-                    // A sheet that fails to open is only logged; Report is still called with a
-                    // null worksheet and the method still returns true.
                     mainWindow.DisplayLog(LogType.Error, strSheet + " 시트 열기 실패 : " + e.Message);
+                    return false;
                 }
 
                 Report(shtResult, sCell, result, plotName);

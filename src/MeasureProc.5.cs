@@ -120,7 +120,11 @@ namespace DravoRio
                     return false;
                 }
                 string[] strPos = cellPos.TrimEnd(',').Split('!');
-                // This indexes the part after '!', so cellPos must contain one.
+                if (strPos.Length < 2)
+                {
+                    mainWindow.DisplayLog(LogType.Error, "결과값 저장 위치를 확인하세요.");
+                    return false;
+                }
                 string saveCell = strPos[1];
 
                 try
@@ -131,6 +135,7 @@ namespace DravoRio
                 catch (Exception ex)
                 {
                     mainWindow.DisplayLog(LogType.Error, sheetName + " 시트 열기 실패 : " + ex.Message);
+                    return false;
                 }
 
                 // The trailing newline from the instrument reply is removed before parsing.
@@ -212,6 +217,7 @@ namespace DravoRio
                         catch (Exception ex)
                         {
                             mainWindow.DisplayLog(LogType.Error, tmpSheetName + " 시트 열기 실패 : " + ex.Message);
+                            return false;
                         }
 
                         string strVal="";
@@ -332,7 +338,7 @@ namespace DravoRio
 
                         // A sheet is opened only when the name differs from the previous entry, so
                         // consecutive targets on one sheet share a single lookup. If the lookup
-                        // fails, the loop stops and no further cells are written.
+                        // fails, the loop stops, no further cells are written and the step fails.
                         if (tmpSheetName != strSheetPos[0].Trim())
                         {
                             try
@@ -343,6 +349,7 @@ namespace DravoRio
                             catch (Exception ex)
                             {
                                 mainWindow.DisplayLog(LogType.Error, tmpSheetName + " 시트 열기 실패 : " + ex.Message);
+                                bRet = false;
                                 break;
                             }
                         }
@@ -394,11 +401,11 @@ namespace DravoRio
 
             if (mainWindow.generalConfig.Direction == "DL")
             {
-                MeasureWcdmaTxSpu_DL(testStep, bandno, cellPos, flowIdx);
+                bRet = MeasureWcdmaTxSpu_DL(testStep, bandno, cellPos, flowIdx);
             }
             else
             {
-                MeasureWcdmaTxSpu_UL(testStep, bandno, cellPos, flowIdx);
+                bRet = MeasureWcdmaTxSpu_UL(testStep, bandno, cellPos, flowIdx);
             }
 
             return bRet;
@@ -574,7 +581,7 @@ namespace DravoRio
                 mainWindow.UpdateFlowResult(flowIdx, tmpres.TrimEnd(','));
             }
 
-            return true;
+            return bRet;
         }
 
         /// <summary>

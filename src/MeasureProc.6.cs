@@ -199,8 +199,7 @@ namespace DravoRio
         /// <summary>
         /// Runs the uplink transmit spurious measurement. Band 0 uses one plot. Other bands chain
         /// three plots, and each later plot runs only if the one before it succeeded. Returns false
-        /// only when cellPos is empty after a successful sweep; an instrument failure still returns
-        /// true without updating the flow.
+        /// when the plot 1 sweep fails, or when cellPos is empty after a successful sweep.
         /// </summary>
         private bool MeasureWcdmaTxSpu_UL(DravoRio.Data.WcdmaTestStep testStep, int band, string cellPos, int flowIdx)
         {
@@ -240,7 +239,8 @@ namespace DravoRio
             // The plot file name is the base name with "_1", "_2" or "_3" inserted before ".png",
             // so the three plots of one step do not overwrite each other.
             string title = MakeWcdmaPlotName(testStep).Replace(".png", "") + "_1.png";
-            if (this.objInstSA.MeasureSpuriousEmission(measParam, true, this.mainWindow.generalConfig.TxLossFilePath, false, "", semData, this.StopCmdEvent, title, ref result))
+            bool isValid = this.objInstSA.MeasureSpuriousEmission(measParam, true, this.mainWindow.generalConfig.TxLossFilePath, false, "", semData, this.StopCmdEvent, title, ref result);
+            if (isValid)
             {
                 if (cellPos == "")
                 {
@@ -345,7 +345,7 @@ namespace DravoRio
                 // before display.
                 mainWindow.UpdateFlowResult(flowIdx, res.TrimEnd(new char[] { ',' }));
             }
-            return true;
+            return isValid;
         }
         /// <summary>
         /// Runs the receive-band spurious measurement in two plots and writes the results to Excel
@@ -448,23 +448,22 @@ namespace DravoRio
                 }
                 this.mainWindow.DisplayLog(UI.LogType.Normal, "--- Measuring RX SPU ---");
                 title = MakeWcdmaPlotName(testStep).Replace(".png", "") + "_2.png";
-                // The plot-2 results are written even if this sweep reports failure, using
-                // whatever result holds at that point. isValid from this sweep becomes the return
-                // value.
+                // The plot-2 results are written only if this sweep succeeds. isValid from this
+                // sweep becomes the return value.
                 isValid = this.objInstSA.MeasureSpuriousEmission(measParam, false, this.mainWindow.generalConfig.RxLossFilePath, false, "", semData, this.StopCmdEvent, title, ref result);
                 string saveResultExcel2 = "";
-                if (band == 0)
+                if (isValid && band == 0)
                 {
                     saveResultExcel2 = WriteWcdmaRxSpu_Plot2(result, stringArray[2], band, title);
                 }
-                else
+                else if (isValid)
                 {
                     saveResultExcel2 = WriteWcdmaRxSpu_Plot2(result, stringArray[2] + "," + stringArray[3], band, title);
                 }
                 // The plot-1 string keeps its trailing comma so it joins directly to the plot-2
-                // values, and only the final comma is trimmed. Example: "-55.30,-60.10," followed
-                // by "-51.15," is shown as "-55.30,-60.10,-51.15".
-                mainWindow.UpdateFlowResult(flowIdx, saveResultExcel + saveResultExcel2.TrimEnd(new char[] { ',' }));
+                // values, and the joined string's final comma is trimmed. Example: "-55.30,-60.10,"
+                // followed by "-51.15," is shown as "-55.30,-60.10,-51.15".
+                mainWindow.UpdateFlowResult(flowIdx, (saveResultExcel + saveResultExcel2).TrimEnd(new char[] { ',' }));
             }
             return isValid;
         }

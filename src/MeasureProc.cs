@@ -227,6 +227,10 @@ namespace DravoRio
             // Connect to SignalAnalyzer.
             if (!this.ConnectToSA(generalConfig, ref errorMsg)) {
                 mainWindow.DisplayLog(LogType.Error, errorMsg);
+                if (mainWindow.bBaseStationTestMode || generalConfig.DUTType == DUTTYPE.REPEATER_ABOVE23 || generalConfig.DUTType == DUTTYPE.REPEATER_BELOW23)
+                {
+                    objInstSG.CloseInst();
+                }
                 mainWindow.rightMenuPanel.SetButtons(false);
                 return;
             }
@@ -240,6 +244,11 @@ namespace DravoRio
                 result = CopyWorksheetFile(generalConfig.TemplateFile, generalConfig.WorksheetFile);
                 if (!result)
                 {
+                    if (mainWindow.bBaseStationTestMode || generalConfig.DUTType == DUTTYPE.REPEATER_ABOVE23 || generalConfig.DUTType == DUTTYPE.REPEATER_BELOW23)
+                    {
+                        objInstSG.CloseInst();
+                    }
+                    objInstSA.CloseInst();
                     mainWindow.rightMenuPanel.SetButtons(false);
                     return;
                 }
@@ -249,6 +258,11 @@ namespace DravoRio
             result = OpenResultWorkbook(generalConfig.WorksheetFile);
             if (!result)
             {
+                if (mainWindow.bBaseStationTestMode || generalConfig.DUTType == DUTTYPE.REPEATER_ABOVE23 || generalConfig.DUTType == DUTTYPE.REPEATER_BELOW23)
+                {
+                    objInstSG.CloseInst();
+                }
+                objInstSA.CloseInst();
                 mainWindow.rightMenuPanel.SetButtons(false);
                 return;
             }
@@ -592,6 +606,7 @@ namespace DravoRio
                 catch (Exception xe)
                 {
                     mainWindow.DisplayLog(LogType.Error, sheetName + " 시트 열기 실패 : " + xe.Message);
+                    return false;
                 }
 
                 Report(targetSheet, position, result, plotName);
@@ -753,6 +768,7 @@ namespace DravoRio
                 catch (Exception xe)
                 {
                     mainWindow.DisplayLog(LogType.Error, sheetName + " 시트 열기 실패 : " + xe.Message);
+                    return false;
                 }
 
                 // Power is written with five decimals. Example: "43.218764\n" becomes "43.21876".
@@ -863,6 +879,7 @@ namespace DravoRio
                 catch (Exception xe)
                 {
                     mainWindow.DisplayLog(LogType.Error, sheetName + " 시트 열기 실패 : " + xe.Message);
+                    return false;
                 }
 
                 string[] subresult = result.Split(new char[] { ',' });

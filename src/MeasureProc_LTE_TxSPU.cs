@@ -52,7 +52,8 @@ namespace DravoRio
             // Downlink plot 1 gets a "_1" suffix so it does not share a file name with plot 2;
             // uplink plot 1 keeps the plain name.
             string pngPath_plot1 = MakeLtePlotName(testStep).Replace(".png", "") + "_1.png";
-            if (objInstSA.MeasureSpuriousEmission(mParam, true, mainWindow.generalConfig.TxLossFilePath, false, "", rangeList, StopCmdEvent, pngPath_plot1, ref result))
+            bool isPass = objInstSA.MeasureSpuriousEmission(mParam, true, mainWindow.generalConfig.TxLossFilePath, false, "", rangeList, StopCmdEvent, pngPath_plot1, ref result);
+            if (isPass)
             {
                 // The instrument has already measured and saved the plot before this check, so an
                 // empty cell position still costs a sweep but stops the step with false.
@@ -135,7 +136,9 @@ namespace DravoRio
                 string pngPath_plot2 = MakeLtePlotName(testStep).Replace(".png", "") + "_2.png";
                 // The same result variable is reused, so it is overwritten by the plot 2 values
                 // before they are written.
-                if (objInstSA.MeasureSpuriousEmission(mParam, true, mainWindow.generalConfig.TxLossFilePath, false, "", rangeList, StopCmdEvent, pngPath_plot2, ref result))
+                bool isPass2 = objInstSA.MeasureSpuriousEmission(mParam, true, mainWindow.generalConfig.TxLossFilePath, false, "", rangeList, StopCmdEvent, pngPath_plot2, ref result);
+                isPass &= isPass2;
+                if (isPass2)
                 {
                     if (cellPos == "")
                     {
@@ -197,9 +200,8 @@ namespace DravoRio
                 mainWindow.UpdateFlowResult(flowIdx, result_spu1.TrimEnd(','));
             }
             #endregion
-            // The downlink path returns true even when a measurement call reports failure; only an
-            // empty cell position returns false.
-            return true;
+            // False when a measurement call reports failure or the cell position is empty.
+            return isPass;
         }
 
         private bool MeasureLteTxSpu_UL(LteTestStep testStep, int bandIdx, string cellPos, int flowIdx)
@@ -244,8 +246,8 @@ namespace DravoRio
             mainWindow.DisplayLog(LogType.Normal, "--- Measuring TX SPU --- LTE, " + testStep.Band + ", " + testStep.BandWidth + ", " + mParam.CenterFreq + ", " + testStep.Modulation + ", " + testStep.FrequencyRange);
             // Uplink plot 1 uses the name unchanged, while plot 2 adds "_2".
             string pngPath_plot1 = MakeLtePlotName(testStep);
-            // isPass is overwritten by plot 2 for bands 5, 8 and 28, so the return value reflects
-            // the last measurement made.
+            // For bands 5, 8 and 28 isPass also takes plot 2's outcome, so the return value is
+            // false when either plot fails.
             bool isPass = objInstSA.MeasureSpuriousEmission(mParam, true, mainWindow.generalConfig.TxLossFilePath, false, "", rangeList, StopCmdEvent, pngPath_plot1, ref result);
             if (isPass)
             {
@@ -325,8 +327,9 @@ namespace DravoRio
                         }
                         mainWindow.DisplayLog(LogType.Normal, "--- Measuring TX SPU Plot 2---");
                         string pngPath_plot2 = MakeLtePlotName(testStep).Replace(".png", "") + "_2.png";
-                        isPass = objInstSA.MeasureSpuriousEmission(mParam, true, mainWindow.generalConfig.TxLossFilePath, false, "", rangeList, StopCmdEvent, pngPath_plot2, ref result);
-                        if (isPass)
+                        bool isPass2 = objInstSA.MeasureSpuriousEmission(mParam, true, mainWindow.generalConfig.TxLossFilePath, false, "", rangeList, StopCmdEvent, pngPath_plot2, ref result);
+                        isPass &= isPass2;
+                        if (isPass2)
                         {
                             if (cellPos == "")
                             {
@@ -375,7 +378,7 @@ namespace DravoRio
                     break;
             }
             #endregion
-            // Returns the outcome of the last measurement performed.
+            // Returns false when any measurement performed failed.
             return isPass;
         }
 
@@ -397,13 +400,12 @@ namespace DravoRio
             // Any direction other than "DL" is treated as uplink.
             if (mainWindow.generalConfig.Direction == "DL")
             {
-                MeasureLteTxSpu_DL(testStep, bandIdx, cellPos, flowIdx);
+                isPass = MeasureLteTxSpu_DL(testStep, bandIdx, cellPos, flowIdx);
             }
             else
             {
-                MeasureLteTxSpu_UL(testStep, bandIdx, cellPos, flowIdx);
+                isPass = MeasureLteTxSpu_UL(testStep, bandIdx, cellPos, flowIdx);
             }
-            // The outcome of the direction-specific measurement is not passed back here.
             return isPass;
         }
 

@@ -322,14 +322,14 @@ namespace DravoRio
                 (delegate ()
                 {
                     // ContainerFromIndex returns null for rows the grid has not generated yet, for
-                    // example rows off screen under virtualization. In that case the row is
-                    // neither selected nor scrolled to.
+                    // example rows off screen under virtualization. Such a row is still selected
+                    // and scrolled to; only the focus move needs the row.
                     DataGridRow row = (DataGridRow)flowGrid.ItemContainerGenerator.ContainerFromIndex(index);
+                    object item = flowGrid.Items[index];
+                    flowGrid.SelectedItem = item;                        
+                    flowGrid.ScrollIntoView(item);
                     if (row != null)
                     {
-                        object item = flowGrid.Items[index];
-                        flowGrid.SelectedItem = item;                        
-                        flowGrid.ScrollIntoView(item);
                         row.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
                     }
                 }));
@@ -396,15 +396,21 @@ namespace DravoRio
             string resultCol = "J"; //result_call
             switch (generalConfig.Standard)
             {
+                case "WCDMA":
+                    resultCol = "H";
+                    goto case "LTE";
+                case "NR":
+                    resultCol = "O";
+                    goto case "LTE";
                 case "LTE":
                     {
                         //update excel
                         try
                         {
 
-                            // Only the LTE result column (J) is cleared, going down from row 2
-                            // until the first row whose column A is empty. Other standards fall
-                            // through, and the workbook is only saved.
+                            // The standard's result column (H for WCDMA, J for LTE, O for NR) is
+                            // cleared, going down from row 2 until the first row whose column A is
+                            // empty. Other standards fall through, and the workbook is only saved.
                             for (int i = 2; i < sheet_flow.Rows.Count; i++)
                             {
                                 if (sheet_flow.Cells[i, "A"].Value2 == null)
@@ -1295,10 +1301,10 @@ namespace DravoRio
         {
             try
             {
-                // The flow sheet is released before the workbook is closed. The field is not
-                // cleared, so it still refers to the released wrapper until ReadFlow assigns a new
-                // one.
+                // The flow sheet is released before the workbook is closed, and the field is
+                // cleared so that a later close does not release the wrapper again.
                 ReleaseExcelObject(sheet_flow);
+                sheet_flow = null;
 
                 if (workbook != null)
                 {

@@ -90,7 +90,7 @@ namespace DravoRio.UI
             }
         }
         /// <summary>
-        /// MessageBoxImage.None matches no case, so the path stays empty. The Error file is 128 px
+        /// MessageBoxImage.None matches no case, so no image is shown. The Error file is 128 px
         /// and is scaled into the 64 x 64 Image.
         /// </summary>
         private void SetImage(MessageBoxImage image)
@@ -107,6 +107,8 @@ namespace DravoRio.UI
                 case MessageBoxImage.Error:
                     _imagePath = string.Format("../../Resources/warning_px128.png");
                     break;
+                default:
+                    return;
             }
 
             var myUri = new System.Uri(_imagePath, System.UriKind.RelativeOrAbsolute);

@@ -87,8 +87,10 @@ namespace DravoRio.UI
         /// One file per hour: yyyyMMdd-HH.log for every entry, plus yyyyMMdd-HH_&lt;Inst&gt;.log
         /// when Inst is non-empty. Each line gets a full date prefix in front of the time stamp
         /// from Log. If the instrument file can't be written, the method returns and the combined
-        /// file is skipped too.
+        /// file is skipped too. Calls run one at a time, so threads logging together do not open
+        /// the same file at once.
         /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         private void LogToFile(string Inst, string logText)
         {
             string strTotLogFilePath;

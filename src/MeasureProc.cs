@@ -200,6 +200,18 @@ namespace DravoRio
             return connected;
         }
 
+        /// <summary>
+        /// Closes the analyzer, and the generator when this run connected it.
+        /// </summary>
+        private void CloseInstruments(GeneralConfig generalConfig)
+        {
+            if (mainWindow.bBaseStationTestMode || generalConfig.DUTType == DUTTYPE.REPEATER_ABOVE23 || generalConfig.DUTType == DUTTYPE.REPEATER_BELOW23)
+            {
+                objInstSG.CloseInst();
+            }
+            objInstSA.CloseInst();
+        }
+
 
         public void StartMeasure(GeneralConfig generalConfig, int startPos, bool bSingleTest, bool bTestAll)
         {
@@ -244,11 +256,7 @@ namespace DravoRio
                 result = CopyWorksheetFile(generalConfig.TemplateFile, generalConfig.WorksheetFile);
                 if (!result)
                 {
-                    if (mainWindow.bBaseStationTestMode || generalConfig.DUTType == DUTTYPE.REPEATER_ABOVE23 || generalConfig.DUTType == DUTTYPE.REPEATER_BELOW23)
-                    {
-                        objInstSG.CloseInst();
-                    }
-                    objInstSA.CloseInst();
+                    CloseInstruments(generalConfig);
                     mainWindow.rightMenuPanel.SetButtons(false);
                     return;
                 }
@@ -258,11 +266,7 @@ namespace DravoRio
             result = OpenResultWorkbook(generalConfig.WorksheetFile);
             if (!result)
             {
-                if (mainWindow.bBaseStationTestMode || generalConfig.DUTType == DUTTYPE.REPEATER_ABOVE23 || generalConfig.DUTType == DUTTYPE.REPEATER_BELOW23)
-                {
-                    objInstSG.CloseInst();
-                }
-                objInstSA.CloseInst();
+                CloseInstruments(generalConfig);
                 mainWindow.rightMenuPanel.SetButtons(false);
                 return;
             }
@@ -279,11 +283,7 @@ namespace DravoRio
             if (!result)
             {
                 // Close the connection to instruments
-                if (mainWindow.bBaseStationTestMode || generalConfig.DUTType == DUTTYPE.REPEATER_ABOVE23 || generalConfig.DUTType == DUTTYPE.REPEATER_BELOW23)
-                {
-                    objInstSG.CloseInst();
-                }
-                objInstSA.CloseInst();
+                CloseInstruments(generalConfig);
                 mainWindow.rightMenuPanel.SetButtons(false);
                 mainWindow.DisplayLog(LogType.Error, errorMsg);
                 return;
@@ -305,11 +305,7 @@ namespace DravoRio
             }
 
             // Close the connection to instruments
-            if (mainWindow.bBaseStationTestMode || generalConfig.DUTType == DUTTYPE.REPEATER_ABOVE23 || generalConfig.DUTType == DUTTYPE.REPEATER_BELOW23)
-            {
-                objInstSG.CloseInst();
-            }
-            objInstSA.CloseInst();
+            CloseInstruments(generalConfig);
 
             // Close the result file.
             CloseResultWorkbook();

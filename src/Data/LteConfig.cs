@@ -347,7 +347,7 @@ namespace DravoRio.Data
         public bool ReadMaskTxSpuSettingsDL_R(object[,] values, DUTTYPE dutType)
         {
             Index idx = new Index(6, 2);
-            int row_offset = 5;
+            int col_offset = 5;
             int i = 0;
 
             // Slot 0 reads columns 2..4 and slot 1 reads columns 7..9, both on rows 6..20.
@@ -359,19 +359,19 @@ namespace DravoRio.Data
                     // DL spurious frequencies get " MHz" with a space, unlike the OOB and UL
                     // masks, which append "MHz" without one. Code that parses these strings has to
                     // accept both forms.
-                    this.Mask_TxSpu_DL_Plot1[i].FreqStart[obw] = values[idx.ROW, idx.COL + row_offset * i + obw] != null ? values[idx.ROW, idx.COL + row_offset * i + obw].ToString() + " MHz" : "";
-                    this.Mask_TxSpu_DL_Plot1[i].FreqEnd[obw] = values[idx.ROW + 1, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 1, idx.COL + row_offset * i + obw].ToString() + " MHz" : "";
-                    this.Mask_TxSpu_DL_Plot1[i].RBW[obw] = values[idx.ROW + 2, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 2, idx.COL + row_offset * i + obw].ToString() : "";
-                    this.Mask_TxSpu_DL_Plot1[i].VBW[obw] = values[idx.ROW + 3, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 3, idx.COL + row_offset * i + obw].ToString() : "";
-                    this.Mask_TxSpu_DL_Plot1[i].SweepTimeMode[obw] = values[idx.ROW + 4, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 4, idx.COL + row_offset * i + obw].ToString() : "";
-                    this.Mask_TxSpu_DL_Plot1[i].SweepTime[obw] = values[idx.ROW + 5, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 5, idx.COL + row_offset * i + obw].ToString() : "";
-                    this.Mask_TxSpu_DL_Plot1[i].Detector[obw] = values[idx.ROW + 6, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 6, idx.COL + row_offset * i + obw].ToString() : "";
-                    this.Mask_TxSpu_DL_Plot1[i].ReferenceLevel[obw] = values[idx.ROW + 7, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 7, idx.COL + row_offset * i + obw].ToString() : "";
-                    this.Mask_TxSpu_DL_Plot1[i].AttenMode[obw] = values[idx.ROW + 8, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 8, idx.COL + row_offset * i + obw].ToString() : "";
-                    this.Mask_TxSpu_DL_Plot1[i].InternalAtten[obw] = values[idx.ROW + 9, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 9, idx.COL + row_offset * i + obw].ToString() : "";
-                    this.Mask_TxSpu_DL_Plot1[i].SweepPoint[obw] = values[idx.ROW + 10, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 10, idx.COL + row_offset * i + obw].ToString() : "";
-                    this.Mask_TxSpu_DL_Plot1[i].ABSLimitStart[obw] = values[idx.ROW + 13, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 13, idx.COL + row_offset * i + obw].ToString() : "";
-                    this.Mask_TxSpu_DL_Plot1[i].ABSLimitStop[obw] = values[idx.ROW + 14, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 14, idx.COL + row_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].FreqStart[obw] = values[idx.ROW, idx.COL + col_offset * i + obw] != null ? values[idx.ROW, idx.COL + col_offset * i + obw].ToString() + " MHz" : "";
+                    this.Mask_TxSpu_DL_Plot1[i].FreqEnd[obw] = values[idx.ROW + 1, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 1, idx.COL + col_offset * i + obw].ToString() + " MHz" : "";
+                    this.Mask_TxSpu_DL_Plot1[i].RBW[obw] = values[idx.ROW + 2, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 2, idx.COL + col_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].VBW[obw] = values[idx.ROW + 3, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 3, idx.COL + col_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].SweepTimeMode[obw] = values[idx.ROW + 4, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 4, idx.COL + col_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].SweepTime[obw] = values[idx.ROW + 5, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 5, idx.COL + col_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].Detector[obw] = values[idx.ROW + 6, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 6, idx.COL + col_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].ReferenceLevel[obw] = values[idx.ROW + 7, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 7, idx.COL + col_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].AttenMode[obw] = values[idx.ROW + 8, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 8, idx.COL + col_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].InternalAtten[obw] = values[idx.ROW + 9, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 9, idx.COL + col_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].SweepPoint[obw] = values[idx.ROW + 10, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 10, idx.COL + col_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].ABSLimitStart[obw] = values[idx.ROW + 13, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 13, idx.COL + col_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].ABSLimitStop[obw] = values[idx.ROW + 14, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 14, idx.COL + col_offset * i + obw].ToString() : "";
                 }
             }
 
@@ -551,7 +551,7 @@ namespace DravoRio.Data
         public bool ReadMaskTxSpuSettingsDL_BS(object[,] values, DUTTYPE dutType)
         {
             Index idx = new Index(6, 2);
-            int row_offset = 5;
+            int col_offset = 5;
             int i = 0;
 
             // Same cells as the R layout: slot 0 uses columns 2..4 and slot 1 uses columns 7..9.
@@ -560,19 +560,19 @@ namespace DravoRio.Data
                 Mask_TxSpu_DL_Plot1[i].RangeCount = 3;
                 for (int obw = 0; obw < Mask_TxSpu_DL_Plot1[i].RangeCount; obw++)
                 {
-                    this.Mask_TxSpu_DL_Plot1[i].FreqStart[obw] = values[idx.ROW, idx.COL + row_offset * i + obw] != null ? values[idx.ROW, idx.COL + row_offset * i + obw].ToString() + " MHz" : "";
-                    this.Mask_TxSpu_DL_Plot1[i].FreqEnd[obw] = values[idx.ROW + 1, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 1, idx.COL + row_offset * i + obw].ToString() + " MHz" : "";
-                    this.Mask_TxSpu_DL_Plot1[i].RBW[obw] = values[idx.ROW + 2, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 2, idx.COL + row_offset * i + obw].ToString() : "";
-                    this.Mask_TxSpu_DL_Plot1[i].VBW[obw] = values[idx.ROW + 3, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 3, idx.COL + row_offset * i + obw].ToString() : "";
-                    this.Mask_TxSpu_DL_Plot1[i].SweepTimeMode[obw] = values[idx.ROW + 4, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 4, idx.COL + row_offset * i + obw].ToString() : "";
-                    this.Mask_TxSpu_DL_Plot1[i].SweepTime[obw] = values[idx.ROW + 5, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 5, idx.COL + row_offset * i + obw].ToString() : "";
-                    this.Mask_TxSpu_DL_Plot1[i].Detector[obw] = values[idx.ROW + 6, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 6, idx.COL + row_offset * i + obw].ToString() : "";
-                    this.Mask_TxSpu_DL_Plot1[i].ReferenceLevel[obw] = values[idx.ROW + 7, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 7, idx.COL + row_offset * i + obw].ToString() : "";
-                    this.Mask_TxSpu_DL_Plot1[i].AttenMode[obw] = values[idx.ROW + 8, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 8, idx.COL + row_offset * i + obw].ToString() : "";
-                    this.Mask_TxSpu_DL_Plot1[i].InternalAtten[obw] = values[idx.ROW + 9, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 9, idx.COL + row_offset * i + obw].ToString() : "";
-                    this.Mask_TxSpu_DL_Plot1[i].SweepPoint[obw] = values[idx.ROW + 10, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 10, idx.COL + row_offset * i + obw].ToString() : "";
-                    this.Mask_TxSpu_DL_Plot1[i].ABSLimitStart[obw] = values[idx.ROW + 13, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 13, idx.COL + row_offset * i + obw].ToString() : "";
-                    this.Mask_TxSpu_DL_Plot1[i].ABSLimitStop[obw] = values[idx.ROW + 14, idx.COL + row_offset * i + obw] != null ? values[idx.ROW + 14, idx.COL + row_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].FreqStart[obw] = values[idx.ROW, idx.COL + col_offset * i + obw] != null ? values[idx.ROW, idx.COL + col_offset * i + obw].ToString() + " MHz" : "";
+                    this.Mask_TxSpu_DL_Plot1[i].FreqEnd[obw] = values[idx.ROW + 1, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 1, idx.COL + col_offset * i + obw].ToString() + " MHz" : "";
+                    this.Mask_TxSpu_DL_Plot1[i].RBW[obw] = values[idx.ROW + 2, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 2, idx.COL + col_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].VBW[obw] = values[idx.ROW + 3, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 3, idx.COL + col_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].SweepTimeMode[obw] = values[idx.ROW + 4, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 4, idx.COL + col_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].SweepTime[obw] = values[idx.ROW + 5, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 5, idx.COL + col_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].Detector[obw] = values[idx.ROW + 6, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 6, idx.COL + col_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].ReferenceLevel[obw] = values[idx.ROW + 7, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 7, idx.COL + col_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].AttenMode[obw] = values[idx.ROW + 8, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 8, idx.COL + col_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].InternalAtten[obw] = values[idx.ROW + 9, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 9, idx.COL + col_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].SweepPoint[obw] = values[idx.ROW + 10, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 10, idx.COL + col_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].ABSLimitStart[obw] = values[idx.ROW + 13, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 13, idx.COL + col_offset * i + obw].ToString() : "";
+                    this.Mask_TxSpu_DL_Plot1[i].ABSLimitStop[obw] = values[idx.ROW + 14, idx.COL + col_offset * i + obw] != null ? values[idx.ROW + 14, idx.COL + col_offset * i + obw].ToString() : "";
                 }
             }
 
@@ -784,14 +784,14 @@ namespace DravoRio.Data
         public bool ReadMaskTxSpuSettingsUL(object[,] values, DUTTYPE dutType)
         {
             Index idx = new Index(3 + 24, 2);
-            int row_offset = 5;
+            int col_offset = 5;
             int bw_offset = 18;
             int i = 0;
 
             // Slots 0 and 1: four bandwidths, three ranges, columns 2..4 and 7..9.
             for(i = 0; i < 2; i++)
             {
-                SetTxSpu(Mask_TxSpu_UL_Plot1, i, 4, 3, values, idx, bw_offset, row_offset * i);
+                SetTxSpu(Mask_TxSpu_UL_Plot1, i, BW_TYPE, 3, values, idx, bw_offset, col_offset * i);
             }
 
             // Slot 2 reads only bandwidths 0 and 1 (5M and 10M).
@@ -801,7 +801,7 @@ namespace DravoRio.Data
 
             // Slot 3 has no Plot2 read here, so that mask keeps its earlier contents.
             i = 3;
-            SetTxSpu(Mask_TxSpu_UL_Plot1, i, 4, 3, values, idx, bw_offset, 22);
+            SetTxSpu(Mask_TxSpu_UL_Plot1, i, BW_TYPE, 3, values, idx, bw_offset, 22);
 
             // Slot 4 also reads only bandwidths 0 and 1.
             i = 4;
@@ -810,8 +810,8 @@ namespace DravoRio.Data
 
             // Slot 5 reads all four bandwidths for both plots.
             i = 5;
-            SetTxSpu(Mask_TxSpu_UL_Plot1, i, 4, 4, values, idx, bw_offset, 43);
-            SetTxSpu(Mask_TxSpu_UL_Plot2, i, 4, 3, values, idx, bw_offset, 49);
+            SetTxSpu(Mask_TxSpu_UL_Plot1, i, BW_TYPE, 4, values, idx, bw_offset, 43);
+            SetTxSpu(Mask_TxSpu_UL_Plot2, i, BW_TYPE, 3, values, idx, bw_offset, 49);
 
             return true;
         }

@@ -18,7 +18,7 @@ namespace DravoRio.Data
         /// <summary>
         /// Number of subcarrier spacings: 15, 30 and 60 kHz.
         /// </summary>
-        private const int SCS_idx = 3;
+        private const int SCS_TYPE = 3;
         public SASetting FeSettings = new SASetting();
         public SASetting[] ObwSettings = new SASetting[BW_TYPE];
         public SASetting[] PowerSettings = new SASetting[BW_TYPE];
@@ -30,11 +30,11 @@ namespace DravoRio.Data
         public SASetting TxOobSettings = new SASetting();
         public SASetting TxSpuSettings = new SASetting();
 
-        public MaskConfig[,] Mask_AclrSettings2_F1 = new MaskConfig[3, BW_TYPE];
-        public MaskConfig[,] Mask_AclrSettings2_F2 = new MaskConfig[3, BW_TYPE];
-        public MaskConfig[,] Mask_AclrSettings2_F3 = new MaskConfig[3, BW_TYPE];
+        public MaskConfig[,] Mask_AclrSettings2_F1 = new MaskConfig[SCS_TYPE, BW_TYPE];
+        public MaskConfig[,] Mask_AclrSettings2_F2 = new MaskConfig[SCS_TYPE, BW_TYPE];
+        public MaskConfig[,] Mask_AclrSettings2_F3 = new MaskConfig[SCS_TYPE, BW_TYPE];
         public MaskConfig[] Mask_OOB = new MaskConfig[BW_TYPE];
-        public MaskConfig[,] Mask_TxSpu = new MaskConfig[3, BW_TYPE];
+        public MaskConfig[,] Mask_TxSpu = new MaskConfig[SCS_TYPE, BW_TYPE];
         public MaskConfig Mask_RxSpu = new MaskConfig();
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace DravoRio.Data
                 AclrSettings[i] = new SASetting();
                 Mask_OOB[i] = new MaskConfig();
             }
-            for (int i = 0; i < SCS_idx; i++)
+            for (int i = 0; i < SCS_TYPE; i++)
             {
                 for (int j = 0; j < BW_TYPE; j++)
                 {
@@ -97,8 +97,6 @@ namespace DravoRio.Data
         /// </summary>
         public bool ReadSASettings(object[,] values)
         {
-            int bandwidthType = BW_TYPE;
-
             // 대역폭 설정, 무선 기준신호 설정
             Index indexFE = new Index(5, 2);
             // The front-end settings form a single column of ten consecutive rows, starting at row
@@ -116,7 +114,7 @@ namespace DravoRio.Data
 
             // h. OBW 설정 파라미터
             Index indexOBW = new Index(18, 2);
-            for (int idx = 0; idx < bandwidthType; idx++)
+            for (int idx = 0; idx < BW_TYPE; idx++)
             {
                 // h. OBW 설정 파라미터 
                 ObwSettings[idx].Span = (values[indexOBW.ROW, indexOBW.COL + idx] != null) ? values[indexOBW.ROW, indexOBW.COL + idx].ToString() : "";
@@ -132,7 +130,7 @@ namespace DravoRio.Data
 
             // i. Power 설정 파라미터
             Index indexPower = new Index(30, 2);
-            for (int idx = 0; idx < bandwidthType; idx++)
+            for (int idx = 0; idx < BW_TYPE; idx++)
             {
                 PowerSettings[idx].Span = (values[indexPower.ROW, indexPower.COL + idx] != null) ? values[indexPower.ROW, indexPower.COL + idx].ToString() : "";
                 PowerSettings[idx].RBW = (values[indexPower.ROW + 1, indexPower.COL + idx] != null) ? values[indexPower.ROW + 1, indexPower.COL + idx].ToString() : "";
@@ -150,7 +148,7 @@ namespace DravoRio.Data
 
             // j. ACLR 설정 파라미터
             Index indexAclr = new Index(43, 2);
-            for (int idx = 0; idx < bandwidthType; idx++)
+            for (int idx = 0; idx < BW_TYPE; idx++)
             {
                 AclrSettings[idx].Span = (values[indexAclr.ROW, indexAclr.COL + idx] != null) ? values[indexAclr.ROW, indexAclr.COL + idx].ToString() : "";
                 AclrSettings[idx].RBW = (values[indexAclr.ROW + 1, indexAclr.COL + idx] != null) ? values[indexAclr.ROW + 1, indexAclr.COL + idx].ToString() : "";
@@ -249,7 +247,7 @@ namespace DravoRio.Data
                     Mask_OOB[bw_idx].ReferenceLevel[j] = (values[ROW_INDEX_GAP * bw_idx + indexOOB.ROW + 6, indexOOB.COL + j] != null) ? values[ROW_INDEX_GAP * bw_idx + indexOOB.ROW + 6, indexOOB.COL + j].ToString() : "";
                     Mask_OOB[bw_idx].AttenMode[j] = (values[ROW_INDEX_GAP * bw_idx + indexOOB.ROW + 7, indexOOB.COL + j] != null) ? values[ROW_INDEX_GAP * bw_idx + indexOOB.ROW + 7, indexOOB.COL + j].ToString() : "";
                     Mask_OOB[bw_idx].InternalAtten[j] = (values[ROW_INDEX_GAP * bw_idx + indexOOB.ROW + 8, indexOOB.COL + j] != null) ? values[ROW_INDEX_GAP * bw_idx + indexOOB.ROW + 8, indexOOB.COL + j].ToString() : "";
-                    Mask_OOB[bw_idx].ABSLimitStart[j] = (values[ROW_INDEX_GAP * bw_idx + indexOOB.ROW + BW_TYPE, indexOOB.COL + j] != null) ? values[ROW_INDEX_GAP * bw_idx + indexOOB.ROW + BW_TYPE, indexOOB.COL + j].ToString() : "";
+                    Mask_OOB[bw_idx].ABSLimitStart[j] = (values[ROW_INDEX_GAP * bw_idx + indexOOB.ROW + 11, indexOOB.COL + j] != null) ? values[ROW_INDEX_GAP * bw_idx + indexOOB.ROW + 11, indexOOB.COL + j].ToString() : "";
                     Mask_OOB[bw_idx].ABSLimitStop[j] = (values[ROW_INDEX_GAP * bw_idx + indexOOB.ROW + 12, indexOOB.COL + j] != null) ? values[ROW_INDEX_GAP * bw_idx + indexOOB.ROW + 12, indexOOB.COL + j].ToString() : "";
                 }
 
@@ -270,7 +268,7 @@ namespace DravoRio.Data
             int ROW_INDEX_GAP = 19;    // 한 표에서 항목과 항목 사이의 간격
 
             // F1
-            for (int j = 0; j < 3; j++)// SCS 15kHz, 30kHz, 60kHz
+            for (int j = 0; j < SCS_TYPE; j++)// SCS 15kHz, 30kHz, 60kHz
             {
                 // F1 reads a four-column block per subcarrier spacing, of which only the first two
                 // columns are used as ranges. For example, j = 1 (30 kHz) gives i = 4, so columns
@@ -315,7 +313,7 @@ namespace DravoRio.Data
             }
 
             //F2
-            for (int j = 0; j < 3; j++)
+            for (int j = 0; j < SCS_TYPE; j++)
             {
                 // F2 blocks start 12 columns after F1, at three blocks of four. For example, j = 1
                 // gives i = 16, so columns 18 and 19 are read.
@@ -353,7 +351,7 @@ namespace DravoRio.Data
             }
 
             //F3
-            for (int j = 0; j < 3; j++)
+            for (int j = 0; j < SCS_TYPE; j++)
             {
                 // F3 blocks start 24 columns after F1. For example, j = 2 (60 kHz) gives i = 32,
                 // so columns 34 and 35 are read.
@@ -404,7 +402,7 @@ namespace DravoRio.Data
             }
             int ROW_INDEX_GAP = 18;    // 한 표에서 항목과 항목 사이의 간격
 
-            for (int j = 0; j < 3; j++)
+            for (int j = 0; j < SCS_TYPE; j++)
             {
                 // Each subcarrier spacing occupies a five-column block, but only the first three
                 // columns are read as ranges. For example, j = 2 gives i = 10, so columns 12 to 14

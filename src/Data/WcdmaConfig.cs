@@ -333,7 +333,7 @@ namespace DravoRio.Data
             // The PC2 block starts at column 9 (2 + 7).
             nOffset = 7;
             // In this loop, index 1 is PC2 and index 2 is PC3.
-            for (nIdx = 1; nIdx < 3; nIdx++)
+            for (nIdx = 1; nIdx < BAND_COUNT; nIdx++)
             {
                 // RangeCount is set before the inner loop because the loop runs up to it. For
                 // example, seven ranges for PC2 cover columns 9 to 15.
@@ -368,7 +368,7 @@ namespace DravoRio.Data
             // that power class's seven Plot1 columns.
             nOffset = 15;
             // This loop fills slots 1 and 2 of Mask_TxSpu_UL_Plot2.
-            for (nIdx = 1; nIdx < 3; nIdx++)
+            for (nIdx = 1; nIdx < BAND_COUNT; nIdx++)
             {
                 // Plot2 holds one range per power class and reads one column.
                 Mask_TxSpu_UL_Plot2[nIdx].RangeCount = 1;
@@ -399,7 +399,7 @@ namespace DravoRio.Data
             // Plot3 for index 1 starts at offset 17 (columns 19 and 20), just after its Plot2
             // column and one column of spacing.
             nOffset = 17;
-            for (nIdx = 1; nIdx < 3; nIdx++)
+            for (nIdx = 1; nIdx < BAND_COUNT; nIdx++)
             {
                 // Plot3 has two ranges, so each power class reads two adjacent columns.
                 Mask_TxSpu_UL_Plot3[nIdx].RangeCount = 2;
@@ -436,7 +436,7 @@ namespace DravoRio.Data
         {
             // The DL Tx spurious blocks use rows 6 to 20 (ROW + 0 to ROW + 14) of the values
             // passed in. The column layout matches the UL method but the range counts differ.
-            Index settingLTETxSpu = new Index(6, 2);
+            Index settingDlTxSpu = new Index(6, 2);
 
             int nOffset = 0;
             int nIdx = 0;
@@ -447,19 +447,19 @@ namespace DravoRio.Data
             //Start Frequency
             for (int I = 0; I < Mask_TxSpu_DL_Plot1[nIdx].RangeCount; I++)
             {
-                Mask_TxSpu_DL_Plot1[nIdx].FreqStart[I] = values[settingLTETxSpu.ROW + 0, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 0, settingLTETxSpu.COL + nOffset + I].ToString() + "MHz" : "";
-                Mask_TxSpu_DL_Plot1[nIdx].FreqEnd[I] = values[settingLTETxSpu.ROW + 1, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 1, settingLTETxSpu.COL + nOffset + I].ToString() + "MHz" : "";
-                Mask_TxSpu_DL_Plot1[nIdx].RBW[I] = values[settingLTETxSpu.ROW + 2, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 2, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                Mask_TxSpu_DL_Plot1[nIdx].VBW[I] = values[settingLTETxSpu.ROW + 3, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 3, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                Mask_TxSpu_DL_Plot1[nIdx].SweepTimeMode[I] = values[settingLTETxSpu.ROW + 4, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 4, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                Mask_TxSpu_DL_Plot1[nIdx].SweepTime[I] = values[settingLTETxSpu.ROW + 5, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 5, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                Mask_TxSpu_DL_Plot1[nIdx].Detector[I] = values[settingLTETxSpu.ROW + 6, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 6, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                Mask_TxSpu_DL_Plot1[nIdx].ReferenceLevel[I] = values[settingLTETxSpu.ROW + 7, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 7, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                Mask_TxSpu_DL_Plot1[nIdx].AttenMode[I] = values[settingLTETxSpu.ROW + 8, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 8, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                Mask_TxSpu_DL_Plot1[nIdx].InternalAtten[I] = values[settingLTETxSpu.ROW + 9, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 9, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                Mask_TxSpu_DL_Plot1[nIdx].SweepPoint[I] = values[settingLTETxSpu.ROW + 10, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 10, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                Mask_TxSpu_DL_Plot1[nIdx].ABSLimitStart[I] = values[settingLTETxSpu.ROW + 13, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 13, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                Mask_TxSpu_DL_Plot1[nIdx].ABSLimitStop[I] = values[settingLTETxSpu.ROW + 14, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 14, settingLTETxSpu.COL + nOffset + I].ToString() : "";
+                Mask_TxSpu_DL_Plot1[nIdx].FreqStart[I] = values[settingDlTxSpu.ROW + 0, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 0, settingDlTxSpu.COL + nOffset + I].ToString() + "MHz" : "";
+                Mask_TxSpu_DL_Plot1[nIdx].FreqEnd[I] = values[settingDlTxSpu.ROW + 1, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 1, settingDlTxSpu.COL + nOffset + I].ToString() + "MHz" : "";
+                Mask_TxSpu_DL_Plot1[nIdx].RBW[I] = values[settingDlTxSpu.ROW + 2, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 2, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                Mask_TxSpu_DL_Plot1[nIdx].VBW[I] = values[settingDlTxSpu.ROW + 3, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 3, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                Mask_TxSpu_DL_Plot1[nIdx].SweepTimeMode[I] = values[settingDlTxSpu.ROW + 4, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 4, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                Mask_TxSpu_DL_Plot1[nIdx].SweepTime[I] = values[settingDlTxSpu.ROW + 5, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 5, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                Mask_TxSpu_DL_Plot1[nIdx].Detector[I] = values[settingDlTxSpu.ROW + 6, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 6, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                Mask_TxSpu_DL_Plot1[nIdx].ReferenceLevel[I] = values[settingDlTxSpu.ROW + 7, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 7, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                Mask_TxSpu_DL_Plot1[nIdx].AttenMode[I] = values[settingDlTxSpu.ROW + 8, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 8, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                Mask_TxSpu_DL_Plot1[nIdx].InternalAtten[I] = values[settingDlTxSpu.ROW + 9, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 9, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                Mask_TxSpu_DL_Plot1[nIdx].SweepPoint[I] = values[settingDlTxSpu.ROW + 10, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 10, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                Mask_TxSpu_DL_Plot1[nIdx].ABSLimitStart[I] = values[settingDlTxSpu.ROW + 13, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 13, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                Mask_TxSpu_DL_Plot1[nIdx].ABSLimitStop[I] = values[settingDlTxSpu.ROW + 14, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 14, settingDlTxSpu.COL + nOffset + I].ToString() : "";
             }
             #endregion
             #region PC2 & PC3
@@ -470,24 +470,24 @@ namespace DravoRio.Data
             Mask_TxSpu_DL_Plot1[1].RangeCount = 7;
             // PC3 has eight ranges. With its block at offset 21, it reads columns 23 to 30.
             Mask_TxSpu_DL_Plot1[2].RangeCount = 8;
-            for (nIdx = 1; nIdx < 3; nIdx++)
+            for (nIdx = 1; nIdx < BAND_COUNT; nIdx++)
             {
                 //Start Frequency
                 for (int I = 0; I < Mask_TxSpu_DL_Plot1[nIdx].RangeCount; I++)
                 {
-                    Mask_TxSpu_DL_Plot1[nIdx].FreqStart[I] = values[settingLTETxSpu.ROW + 0, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 0, settingLTETxSpu.COL + nOffset + I].ToString() + "MHz" : "";
-                    Mask_TxSpu_DL_Plot1[nIdx].FreqEnd[I] = values[settingLTETxSpu.ROW + 1, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 1, settingLTETxSpu.COL + nOffset + I].ToString() + "MHz" : "";
-                    Mask_TxSpu_DL_Plot1[nIdx].RBW[I] = values[settingLTETxSpu.ROW + 2, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 2, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot1[nIdx].VBW[I] = values[settingLTETxSpu.ROW + 3, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 3, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot1[nIdx].SweepTimeMode[I] = values[settingLTETxSpu.ROW + 4, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 4, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot1[nIdx].SweepTime[I] = values[settingLTETxSpu.ROW + 5, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 5, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot1[nIdx].Detector[I] = values[settingLTETxSpu.ROW + 6, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 6, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot1[nIdx].ReferenceLevel[I] = values[settingLTETxSpu.ROW + 7, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 7, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot1[nIdx].AttenMode[I] = values[settingLTETxSpu.ROW + 8, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 8, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot1[nIdx].InternalAtten[I] = values[settingLTETxSpu.ROW + 9, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 9, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot1[nIdx].SweepPoint[I] = values[settingLTETxSpu.ROW + 10, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 10, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot1[nIdx].ABSLimitStart[I] = values[settingLTETxSpu.ROW + 13, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 13, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot1[nIdx].ABSLimitStop[I] = values[settingLTETxSpu.ROW + 14, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 14, settingLTETxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot1[nIdx].FreqStart[I] = values[settingDlTxSpu.ROW + 0, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 0, settingDlTxSpu.COL + nOffset + I].ToString() + "MHz" : "";
+                    Mask_TxSpu_DL_Plot1[nIdx].FreqEnd[I] = values[settingDlTxSpu.ROW + 1, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 1, settingDlTxSpu.COL + nOffset + I].ToString() + "MHz" : "";
+                    Mask_TxSpu_DL_Plot1[nIdx].RBW[I] = values[settingDlTxSpu.ROW + 2, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 2, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot1[nIdx].VBW[I] = values[settingDlTxSpu.ROW + 3, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 3, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot1[nIdx].SweepTimeMode[I] = values[settingDlTxSpu.ROW + 4, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 4, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot1[nIdx].SweepTime[I] = values[settingDlTxSpu.ROW + 5, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 5, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot1[nIdx].Detector[I] = values[settingDlTxSpu.ROW + 6, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 6, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot1[nIdx].ReferenceLevel[I] = values[settingDlTxSpu.ROW + 7, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 7, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot1[nIdx].AttenMode[I] = values[settingDlTxSpu.ROW + 8, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 8, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot1[nIdx].InternalAtten[I] = values[settingDlTxSpu.ROW + 9, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 9, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot1[nIdx].SweepPoint[I] = values[settingDlTxSpu.ROW + 10, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 10, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot1[nIdx].ABSLimitStart[I] = values[settingDlTxSpu.ROW + 13, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 13, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot1[nIdx].ABSLimitStop[I] = values[settingDlTxSpu.ROW + 14, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 14, settingDlTxSpu.COL + nOffset + I].ToString() : "";
                 }
                 // A step of 14 moves from the PC2 block at offset 7 to the PC3 block at offset 21.
                 nOffset = nOffset + 14;
@@ -499,26 +499,26 @@ namespace DravoRio.Data
             // offset 30 (columns 32 and 33).
             nOffset = 15;
             // This loop fills slots 1 and 2 of Mask_TxSpu_DL_Plot2.
-            for (nIdx = 1; nIdx < 3; nIdx++)
+            for (nIdx = 1; nIdx < BAND_COUNT; nIdx++)
             {
                 // DL Plot2 has two ranges, while UL Plot2 has one.
                 Mask_TxSpu_DL_Plot2[nIdx].RangeCount = 2;
                 //Start Frequency
                 for (int I = 0; I < Mask_TxSpu_DL_Plot2[nIdx].RangeCount; I++)
                 {
-                    Mask_TxSpu_DL_Plot2[nIdx].FreqStart[I] = values[settingLTETxSpu.ROW + 0, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 0, settingLTETxSpu.COL + nOffset + I].ToString() + "MHz" : "";
-                    Mask_TxSpu_DL_Plot2[nIdx].FreqEnd[I] = values[settingLTETxSpu.ROW + 1, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 1, settingLTETxSpu.COL + nOffset + I].ToString() + "MHz" : "";
-                    Mask_TxSpu_DL_Plot2[nIdx].RBW[I] = values[settingLTETxSpu.ROW + 2, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 2, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot2[nIdx].VBW[I] = values[settingLTETxSpu.ROW + 3, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 3, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot2[nIdx].SweepTimeMode[I] = values[settingLTETxSpu.ROW + 4, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 4, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot2[nIdx].SweepTime[I] = values[settingLTETxSpu.ROW + 5, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 5, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot2[nIdx].Detector[I] = values[settingLTETxSpu.ROW + 6, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 6, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot2[nIdx].ReferenceLevel[I] = values[settingLTETxSpu.ROW + 7, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 7, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot2[nIdx].AttenMode[I] = values[settingLTETxSpu.ROW + 8, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 8, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot2[nIdx].InternalAtten[I] = values[settingLTETxSpu.ROW + 9, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 9, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot2[nIdx].SweepPoint[I] = values[settingLTETxSpu.ROW + 10, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 10, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot2[nIdx].ABSLimitStart[I] = values[settingLTETxSpu.ROW + 13, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 13, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot2[nIdx].ABSLimitStop[I] = values[settingLTETxSpu.ROW + 14, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 14, settingLTETxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot2[nIdx].FreqStart[I] = values[settingDlTxSpu.ROW + 0, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 0, settingDlTxSpu.COL + nOffset + I].ToString() + "MHz" : "";
+                    Mask_TxSpu_DL_Plot2[nIdx].FreqEnd[I] = values[settingDlTxSpu.ROW + 1, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 1, settingDlTxSpu.COL + nOffset + I].ToString() + "MHz" : "";
+                    Mask_TxSpu_DL_Plot2[nIdx].RBW[I] = values[settingDlTxSpu.ROW + 2, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 2, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot2[nIdx].VBW[I] = values[settingDlTxSpu.ROW + 3, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 3, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot2[nIdx].SweepTimeMode[I] = values[settingDlTxSpu.ROW + 4, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 4, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot2[nIdx].SweepTime[I] = values[settingDlTxSpu.ROW + 5, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 5, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot2[nIdx].Detector[I] = values[settingDlTxSpu.ROW + 6, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 6, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot2[nIdx].ReferenceLevel[I] = values[settingDlTxSpu.ROW + 7, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 7, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot2[nIdx].AttenMode[I] = values[settingDlTxSpu.ROW + 8, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 8, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot2[nIdx].InternalAtten[I] = values[settingDlTxSpu.ROW + 9, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 9, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot2[nIdx].SweepPoint[I] = values[settingDlTxSpu.ROW + 10, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 10, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot2[nIdx].ABSLimitStart[I] = values[settingDlTxSpu.ROW + 13, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 13, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot2[nIdx].ABSLimitStop[I] = values[settingDlTxSpu.ROW + 14, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 14, settingDlTxSpu.COL + nOffset + I].ToString() : "";
                 }
                 nOffset = nOffset + 15;
             }
@@ -528,26 +528,26 @@ namespace DravoRio.Data
             // DL Plot3 for index 1 is at offset 18 (column 20). For index 2 it is at offset 33
             // (column 35).
             nOffset = 18;
-            for (nIdx = 1; nIdx < 3; nIdx++)
+            for (nIdx = 1; nIdx < BAND_COUNT; nIdx++)
             {
                 // DL Plot3 has one range, while UL Plot3 has two.
                 Mask_TxSpu_DL_Plot3[nIdx].RangeCount = 1;
 
                 for (int I = 0; I < Mask_TxSpu_DL_Plot3[nIdx].RangeCount; I++)
                 {
-                    Mask_TxSpu_DL_Plot3[nIdx].FreqStart[I] = values[settingLTETxSpu.ROW + 0, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 0, settingLTETxSpu.COL + nOffset + I].ToString() + "MHz" : "";
-                    Mask_TxSpu_DL_Plot3[nIdx].FreqEnd[I] = values[settingLTETxSpu.ROW + 1, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 1, settingLTETxSpu.COL + nOffset + I].ToString() + "MHz" : "";
-                    Mask_TxSpu_DL_Plot3[nIdx].RBW[I] = values[settingLTETxSpu.ROW + 2, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 2, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot3[nIdx].VBW[I] = values[settingLTETxSpu.ROW + 3, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 3, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot3[nIdx].SweepTimeMode[I] = values[settingLTETxSpu.ROW + 4, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 4, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot3[nIdx].SweepTime[I] = values[settingLTETxSpu.ROW + 5, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 5, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot3[nIdx].Detector[I] = values[settingLTETxSpu.ROW + 6, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 6, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot3[nIdx].ReferenceLevel[I] = values[settingLTETxSpu.ROW + 7, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 7, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot3[nIdx].AttenMode[I] = values[settingLTETxSpu.ROW + 8, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 8, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot3[nIdx].InternalAtten[I] = values[settingLTETxSpu.ROW + 9, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 9, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot3[nIdx].SweepPoint[I] = values[settingLTETxSpu.ROW + 10, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 10, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot3[nIdx].ABSLimitStart[I] = values[settingLTETxSpu.ROW + 13, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 13, settingLTETxSpu.COL + nOffset + I].ToString() : "";
-                    Mask_TxSpu_DL_Plot3[nIdx].ABSLimitStop[I] = values[settingLTETxSpu.ROW + 14, settingLTETxSpu.COL + nOffset + I] != null ? values[settingLTETxSpu.ROW + 14, settingLTETxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot3[nIdx].FreqStart[I] = values[settingDlTxSpu.ROW + 0, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 0, settingDlTxSpu.COL + nOffset + I].ToString() + "MHz" : "";
+                    Mask_TxSpu_DL_Plot3[nIdx].FreqEnd[I] = values[settingDlTxSpu.ROW + 1, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 1, settingDlTxSpu.COL + nOffset + I].ToString() + "MHz" : "";
+                    Mask_TxSpu_DL_Plot3[nIdx].RBW[I] = values[settingDlTxSpu.ROW + 2, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 2, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot3[nIdx].VBW[I] = values[settingDlTxSpu.ROW + 3, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 3, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot3[nIdx].SweepTimeMode[I] = values[settingDlTxSpu.ROW + 4, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 4, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot3[nIdx].SweepTime[I] = values[settingDlTxSpu.ROW + 5, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 5, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot3[nIdx].Detector[I] = values[settingDlTxSpu.ROW + 6, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 6, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot3[nIdx].ReferenceLevel[I] = values[settingDlTxSpu.ROW + 7, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 7, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot3[nIdx].AttenMode[I] = values[settingDlTxSpu.ROW + 8, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 8, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot3[nIdx].InternalAtten[I] = values[settingDlTxSpu.ROW + 9, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 9, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot3[nIdx].SweepPoint[I] = values[settingDlTxSpu.ROW + 10, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 10, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot3[nIdx].ABSLimitStart[I] = values[settingDlTxSpu.ROW + 13, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 13, settingDlTxSpu.COL + nOffset + I].ToString() : "";
+                    Mask_TxSpu_DL_Plot3[nIdx].ABSLimitStop[I] = values[settingDlTxSpu.ROW + 14, settingDlTxSpu.COL + nOffset + I] != null ? values[settingDlTxSpu.ROW + 14, settingDlTxSpu.COL + nOffset + I].ToString() : "";
                 }
                 nOffset = nOffset + 15;
             }
@@ -616,7 +616,7 @@ namespace DravoRio.Data
             nOffset = 7;
             // In this loop, index 1 is PC2 and index 2 is PC3. Plot1 and Plot2 are read in the
             // same pass.
-            for (int nIdx = 1; nIdx < 3; nIdx++)
+            for (int nIdx = 1; nIdx < BAND_COUNT; nIdx++)
             {
                 // Four ranges at offset 7 cover columns 9 to 12.
                 Mask_RxSpu_Plot1[nIdx].RangeCount = 4;

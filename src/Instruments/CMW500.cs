@@ -57,7 +57,6 @@ namespace DravoRio.Instruments
             string rcv = string.Empty;
             string msg = string.Empty;
 
-            int cnt = 0;
             bool ret = true;
 
             do
@@ -69,8 +68,6 @@ namespace DravoRio.Instruments
                 if (!ret)
                     return false;
 
-                cnt++;
-
             } while (!rcv.ToUpper().Contains("NO ERROR"));
 
             return ret;
@@ -78,9 +75,7 @@ namespace DravoRio.Instruments
 
         public bool SelectSigGen(ref string error)
         {
-            bool ret = VisaSend("SOUR:GPRF:GEN:BBM ARB", ref error);
-
-            return ret;
+            return VisaSend("SOUR:GPRF:GEN:BBM ARB", ref error);
         }
 
 

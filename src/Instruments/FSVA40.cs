@@ -77,7 +77,6 @@ namespace DravoRio.Instruments
         {
             string ret = string.Empty;
             string error = string.Empty;
-            int cnt = 0;
             bool retVal = true;
             do
             {
@@ -86,7 +85,6 @@ namespace DravoRio.Instruments
                 {
                     return false;
                 }
-                cnt++;
             } while (!ret.ToUpper().Contains("NO ERROR"));
 
             return retVal;
@@ -324,26 +322,25 @@ namespace DravoRio.Instruments
         /// </summary>
         private string CalInternalAtten(double measuredRefLevel, string paramAtten)
         {
-            bool retVal = false;
-            string ret = "";
+            string error = "";
             int attenCalc = (int)(measuredRefLevel + 10);
 
             if (attenCalc < 0)
             {
                 attenCalc = 0;
             }
-            string error = "";
+            string ret = "";
 
             // The loop ends when the reply contains "No error", or when the error query fails.
             // Each attempt waits 500 ms.
-            while (error.IndexOf("No error") < 0)
+            while (ret.IndexOf("No error") < 0)
             {
-                retVal &= VisaSend(String.Format("INP:ATT {0}", attenCalc), ref ret);
+                VisaSend(String.Format("INP:ATT {0}", attenCalc), ref error);
                 Thread.Sleep(500);
-                if (!VisaQuery("SYST:ERR?", ref error, ref ret))
+                if (!VisaQuery("SYST:ERR?", ref ret, ref error))
                     break;
 
-                if (error.IndexOf("No error") < 0)
+                if (ret.IndexOf("No error") < 0)
                 {
                     attenCalc++;
                 }
@@ -928,8 +925,8 @@ namespace DravoRio.Instruments
             retVal &= SaveCapture(pngFilePath);
             retVal &= ClearError();
 
-            double[] retVal2 = new double[semParamList.Count];
-            string[] arrString = ret.Split(new char[] { ',' });
+            double[] rangeValues = new double[semParamList.Count];
+            string[] arrString = ret.Split(',');
 
             double[] arrNumber = new double[arrString.Length];
             for (int y = 0; y < arrString.Length; y++)
@@ -945,7 +942,7 @@ namespace DravoRio.Instruments
                 int idx = 0;
                 for (int j = 0; j < arrString.Length / 11; j++)
                 {
-                    retVal2[j] = arrNumber[idx + 5];
+                    rangeValues[j] = arrNumber[idx + 5];
                     idx += 11;
                 }
             }
@@ -956,8 +953,8 @@ namespace DravoRio.Instruments
                 // StartFreq in Hz. Unmatched ranges stay 0.
                 int idIdx = 0;
                 int arnIdx = 0;
-                retVal2[arnIdx++] = arrNumber[idIdx + 5];
-                if (semParamList.Count() > 1)
+                rangeValues[arnIdx++] = arrNumber[idIdx + 5];
+                if (semParamList.Count > 1)
                 {
                     idIdx = 0;
                     for (; idIdx < arrString.Length; idIdx += 11)
@@ -965,9 +962,9 @@ namespace DravoRio.Instruments
                         double startFreq = HzToDouble(semParamList[arnIdx].StartFreq);
                         if (arrNumber[idIdx + 1] == startFreq)
                         {
-                            retVal2[arnIdx++] = arrNumber[idIdx + 5];
+                            rangeValues[arnIdx++] = arrNumber[idIdx + 5];
                         }
-                        if (arnIdx >= retVal2.Length)
+                        if (arnIdx >= rangeValues.Length)
                         {
                             break;
                         }
@@ -977,9 +974,9 @@ namespace DravoRio.Instruments
             // The result is a comma-separated list with two decimals per range and a trailing
             // comma, for example "-45.20,-50.10,".
             result = "";
-            for (int i = 0; i < retVal2.Length; i++)
+            for (int i = 0; i < rangeValues.Length; i++)
             {
-                result += retVal2[i].ToString("F2") + ",";
+                result += rangeValues[i].ToString("F2") + ",";
             }
 
             return retVal;
@@ -1026,7 +1023,7 @@ namespace DravoRio.Instruments
             {
                 for (int i = 1; i < cnt / 2; i++)
                 {
-                    retVal &= VisaSend(String.Format("SENSe:ESPectrum:RANGe1:INSert BEFore"), ref error);
+                    retVal &= VisaSend("SENSe:ESPectrum:RANGe1:INSert BEFore", ref error);
                     retVal &= VisaSend(String.Format("SENSe:ESPectrum:RANGe{0}:INSert AFTer", i + 3), ref error);
                 }
             }

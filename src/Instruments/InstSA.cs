@@ -46,11 +46,10 @@ namespace DravoRio.Instruments
         /// </summary>
         public void ReadLossFile(string lossFile, ref string error)
         {
-            var file = lossFile;
             var ext = Path.GetExtension(lossFile).ToUpper();
             try
             {
-                if (new FileInfo(file).Exists)
+                if (new FileInfo(lossFile).Exists)
                 {
                     try
                     {
@@ -59,7 +58,7 @@ namespace DravoRio.Instruments
                         LossDataList.Clear();
                         if (ext == ".XML")
                         {
-                            using (var sr = new StreamReader(file))
+                            using (var sr = new StreamReader(lossFile))
                             {
                                 var serializer = new XmlSerializer(typeof(List<LossData>));
                                 LossDataList = (List<LossData>)serializer.Deserialize(sr);
@@ -68,7 +67,7 @@ namespace DravoRio.Instruments
                         else if (ext == ".CSV")
                         {
                             string line;
-                            using (var sr = new StreamReader(file))
+                            using (var sr = new StreamReader(lossFile))
                             {
                                 while ((line = sr.ReadLine()) != null)
                                 {
@@ -108,7 +107,7 @@ namespace DravoRio.Instruments
                     }
                 }
                 else
-                    error = file + " 파일이 존재하지 않습니다.";
+                    error = lossFile + " 파일이 존재하지 않습니다.";
             }
             catch (Exception ex)
             {

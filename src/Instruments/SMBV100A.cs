@@ -60,13 +60,11 @@ namespace DravoRio.Instruments
 
             do
             {
-                // Argument order differs from VisaQuery's signature, so the reply lands in error
-                // and the failure text in result.
-                bResult &= VisaQuery(":SYST:ERR?", ref error, ref result);
+                bResult &= VisaQuery(":SYST:ERR?", ref result, ref error);
                 if (!bResult)
                     return false;
             }
-            while (!error.ToUpper().Contains("NO ERROR"));
+            while (!result.ToUpper().Contains("NO ERROR"));
 
             return bResult;
         }

@@ -122,11 +122,6 @@ namespace DravoRio.Instruments
                 Log(LogType.Result, "[RECV] " + recv.TrimEnd());
                 return true;
             }
-            catch (IOTimeoutException ex)
-            {
-                error = ex.Message;
-                Log(LogType.Error, "[ERR] " + error);
-            }
             catch (Exception ex)
             {
                 error = ex.Message;

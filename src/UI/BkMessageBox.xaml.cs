@@ -80,12 +80,12 @@ namespace DravoRio.UI
                 case MessageBoxButtonType.OK:
                     this.Ok.Visibility = System.Windows.Visibility.Visible;
                     this.Ok.IsDefault = true;
-                    this.Ok1.Visibility = System.Windows.Visibility.Collapsed;
-                    this.CanCel.Visibility = System.Windows.Visibility.Collapsed;
+                    this.Yes.Visibility = System.Windows.Visibility.Collapsed;
+                    this.Cancel.Visibility = System.Windows.Visibility.Collapsed;
                     this.Ok.Focus();
                     break;
                 case MessageBoxButtonType.YesNo:
-                    this.Ok1.IsDefault = true;
+                    this.Yes.IsDefault = true;
                     break;
             }
         }
@@ -95,29 +95,29 @@ namespace DravoRio.UI
         /// </summary>
         private void SetImage(MessageBoxImage image)
         {
-            string _imagePath = "";
+            string imagePath = "";
             switch (image)
             {
                 case MessageBoxImage.Question:
-                    _imagePath = string.Format("../../Resources/question_px64.png");
+                    imagePath = "../../Resources/question_px64.png";
                     break;
                 case MessageBoxImage.Information:
-                    _imagePath = string.Format("../../Resources/info_px64.png");
+                    imagePath = "../../Resources/info_px64.png";
                     break;
                 case MessageBoxImage.Error:
-                    _imagePath = string.Format("../../Resources/warning_px128.png");
+                    imagePath = "../../Resources/warning_px128.png";
                     break;
                 default:
                     return;
             }
 
-            var myUri = new System.Uri(_imagePath, System.UriKind.RelativeOrAbsolute);
+            var myUri = new System.Uri(imagePath, System.UriKind.RelativeOrAbsolute);
             this.img.Source = new BitmapImage(myUri);
         }
         /// <summary>
         /// Shared by the OK and Yes buttons, so both give true.
         /// </summary>
-        private void Ok1_Click(object sender, RoutedEventArgs e)
+        private void Ok_Click(object sender, RoutedEventArgs e)
         {
             this.DialogResult = true;
             this.Close();
@@ -125,7 +125,7 @@ namespace DravoRio.UI
         /// <summary>
         /// Also runs on Escape, because this button has IsCancel set.
         /// </summary>
-        private void CanCel_Click(object sender, RoutedEventArgs e)
+        private void Cancel_Click(object sender, RoutedEventArgs e)
         {
             this.DialogResult = false;
             this.Close();

@@ -133,7 +133,6 @@ namespace DravoRio.UI
             if (di.Exists == false)
             {
                 di.Create();
-                di = new DirectoryInfo(dir);
             }
         }
         /// <summary>
@@ -160,7 +159,7 @@ namespace DravoRio.UI
         private void OnCheckBoxClick(object sender, RoutedEventArgs e)
         {
             CheckBox ckb = (CheckBox)sender;
-            if (ckb.Name == "cbDisplayAll")
+            if (ckb.Name == "ckbDisplayLog")
             {
                 CanDisplayTrace = ckb.IsChecked.Value;
             }

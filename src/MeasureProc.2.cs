@@ -136,14 +136,14 @@ namespace DravoRio {
 
 			mainWindow.DisplayLog(LogType.Normal, "--- Measuring ACLR 2 ---");
 			// A DUT type containing "Repeater" selects EXT; every other DUT type selects VID.
-			string DistType = "EXT";
+			string strMode = "EXT";
 			if (mainWindow.generalConfig.strDutType.IndexOf("Repeater") >= 0)
-				DistType = "EXT";
+				strMode = "EXT";
 			else
-				DistType = "VID";
+				strMode = "VID";
 
 			string nrPngPath = MakeNrPlotName(testStep);
-			bool ret = objInstSA.MeasureSpuriousEmission(measureParam, true, mainWindow.generalConfig.TxLossFilePath, true, DistType, ACLR_RangeList, this.StopCmdEvent, nrPngPath, ref result);
+			bool ret = objInstSA.MeasureSpuriousEmission(measureParam, true, mainWindow.generalConfig.TxLossFilePath, true, strMode, ACLR_RangeList, this.StopCmdEvent, nrPngPath, ref result);
 			if (ret)
 			{
 				ret = WriteAclr2(ACLR_RangeList[1].StartFreq, result, cellPos, flowIdx, nrPngPath);
@@ -171,7 +171,7 @@ namespace DravoRio {
 				return false;
 			}
 			string lastSheetName = "";
-			string cpyCnt = "";
+			string resultText = "";
 			string[] ResPos = cellPos.Split('!');
 			// lastSheetName is always empty at this point, so the sheet lookup runs for every
 			// cellPos that has a non-empty sheet name. The cell address is whatever follows the
@@ -195,10 +195,10 @@ namespace DravoRio {
 				// The reported ACLR is the larger of the first two parsed values, formatted to two
 				// decimals. For example, 45.123 and 47.5 give "47.50".
 				if (dbResult[0] > dbResult[1])
-					cpyCnt = dbResult[0].ToString("F2");
+					resultText = dbResult[0].ToString("F2");
 				else
-					cpyCnt = dbResult[1].ToString("F2");
-				Report(writeSheet, ResPos[1], cpyCnt, pngPath);
+					resultText = dbResult[1].ToString("F2");
+				Report(writeSheet, ResPos[1], resultText, pngPath);
 
 			}
 			catch (Exception ex)
@@ -207,7 +207,7 @@ namespace DravoRio {
 				return false;
 			}
 
-			mainWindow.UpdateFlowResult(flowIdx, cpyCnt);
+			mainWindow.UpdateFlowResult(flowIdx, resultText);
 			return true;
 		}
 
@@ -229,8 +229,6 @@ namespace DravoRio {
 			measureParams.SweepTime = _NrConfig.TxOobSettings.SweepTime;
 			measureParams.GateDelay = testStep.GateDelay;
 			measureParams.GateLength = testStep.GateLength;
-			measureParams.GateDelay = testStep.GateDelay;
-			measureParams.GateLength = testStep.GateLength;
 
 			int BWIdx = _NrConfig.GetNrBandwidthIndex(testStep.BandWidth);
 			if (BWIdx < 0)
@@ -238,9 +236,9 @@ namespace DravoRio {
 				mainWindow.DisplayLog(LogType.Error, "Invalid Bandwidth!");
 				return false;
 			}
-			int rangCount = _NrConfig.Mask_OOB[BWIdx].RangeCount;
+			int rangeCount = _NrConfig.Mask_OOB[BWIdx].RangeCount;
 
-			for (int i = 0; i < rangCount; i++)
+			for (int i = 0; i < rangeCount; i++)
 			{
 				SemRangeParam OOB_RangeParam = new SemRangeParam();
 				OOB_RangeParam.Name = "range" + (i + 1).ToString();
@@ -261,32 +259,32 @@ namespace DravoRio {
 
 			mainWindow.DisplayLog(LogType.Normal, "--- Measuring OOB ---");
 
-			string DistType = "EXT";
+			string strMode = "EXT";
 			if (mainWindow.generalConfig.strDutType.IndexOf("Repeater") >= 0)
-				DistType = "EXT";
+				strMode = "EXT";
 			else
-				DistType = "VID";
+				strMode = "VID";
 
 			string nrPngPath = MakeNrPlotName(testStep);
-			ret = objInstSA.MeasureEdgeSpuriousEmissionMask(measureParams, true, DistType, OOB_RangeList, this.StopCmdEvent, nrPngPath, ref result);
+			ret = objInstSA.MeasureEdgeSpuriousEmissionMask(measureParams, true, strMode, OOB_RangeList, this.StopCmdEvent, nrPngPath, ref result);
 
 			if (ret)
 			{
-				string cpyCnt = "";
+				string resultText = "";
 				string[] cellCount = cellPos.TrimEnd(',').Split(',');
 				string[] tempSplit = result.Split(',');
 
 				// Each output cell takes one lower/upper pair, so there may be no more cells than
 				// half the configured range count. With 6 ranges at most 3 cells are allowed.
-				if (cellCount.Length > rangCount / 2)
+				if (cellCount.Length > rangeCount / 2)
 				{
 					mainWindow.DisplayLog(LogType.Error, "결과 저장 셀 정보를 확인하세요!");
 					return false;
 				}
 
 				// This check uses 22 fields per cell, which is two ranges of 11 fields, so the
-				// result must cover at least rangCount / 2 such pairs before the values are read.
-				if ((tempSplit.Length / 22) < (rangCount / 2))
+				// result must cover at least rangeCount / 2 such pairs before the values are read.
+				if ((tempSplit.Length / 22) < (rangeCount / 2))
 				{
 					mainWindow.DisplayLog(LogType.Error, "Range Count Error!");
 					return false;
@@ -365,10 +363,10 @@ namespace DravoRio {
 								maxValue = Resultwithoutx[mid + 1 + i];
 						}
 						Report(ResultSheet, ResPos[1], maxValue.ToString("F2"), nrPngPath);
-						cpyCnt = cpyCnt + maxValue.ToString("F2") + ",";
+						resultText = resultText + maxValue.ToString("F2") + ",";
 
 					}
-					mainWindow.UpdateFlowResult(flowIdx, cpyCnt.TrimEnd(','));
+					mainWindow.UpdateFlowResult(flowIdx, resultText.TrimEnd(','));
 
 				}
 
@@ -382,7 +380,6 @@ namespace DravoRio {
 		bool MeasureNrTxSpu(NrTestStep testStep, string cellPos, int flowIdx, ref string result)
 		{
 			NrConfig _NrConfig = mainWindow.nrConfig;
-			GeneralConfig _GeneralConfig = mainWindow.generalConfig;
 
 			MeasureParam measureParam = new MeasureParam();
 			measureParam.CenterFreq = testStep.Frequency;
@@ -441,14 +438,14 @@ namespace DravoRio {
 			}
 
 			mainWindow.DisplayLog(LogType.Normal, "--- Measuring TX SPU ---");
-			string DistType = "EXT";
+			string strMode = "EXT";
 			if (mainWindow.generalConfig.strDutType.IndexOf("Repeater") >= 0)
-				DistType = "EXT";
+				strMode = "EXT";
 			else
-				DistType = "VID";
+				strMode = "VID";
 
 			string nrPngPath = MakeNrPlotName(testStep);
-			bool ret = objInstSA.MeasureSpuriousEmission(measureParam, true, mainWindow.generalConfig.TxLossFilePath, true, DistType, Spu_RangeList, this.StopCmdEvent, nrPngPath, ref result);
+			bool ret = objInstSA.MeasureSpuriousEmission(measureParam, true, mainWindow.generalConfig.TxLossFilePath, true, strMode, Spu_RangeList, this.StopCmdEvent, nrPngPath, ref result);
 			if (ret)
 			{
 				if (cellPos == "")
@@ -512,16 +509,16 @@ namespace DravoRio {
 
 			mainWindow.DisplayLog(LogType.Normal, "--- Measuring RX SPU ---");
 
-			string DistType = "EXT";
+			string strMode = "EXT";
 			if (mainWindow.generalConfig.strDutType.IndexOf("Repeater") >= 0)
-				DistType = "EXT";
+				strMode = "EXT";
 			else
-				DistType = "VID";
+				strMode = "VID";
 
 			string nrPngPath = MakeNrPlotName(testStep);
 			// The false flag and RxLossFilePath make this sweep use the receive-path loss, unlike
 			// the Tx measurements.
-			ret = objInstSA.MeasureSpuriousEmission(measureParams, false, mainWindow.generalConfig.RxLossFilePath, true, DistType, RXSpu_RangeList, StopCmdEvent, nrPngPath, ref result);
+			ret = objInstSA.MeasureSpuriousEmission(measureParams, false, mainWindow.generalConfig.RxLossFilePath, true, strMode, RXSpu_RangeList, StopCmdEvent, nrPngPath, ref result);
 
 			if (ret)
 			{
@@ -541,16 +538,16 @@ namespace DravoRio {
 		void LteTest(GeneralConfig generalConfig, int startPos, bool bSingleTest, bool bTestAll, ref string msg)
 		{
 			bool ret = false;
-			string rawFile = string.Empty;
+			string resStr = string.Empty;
 			LteTestStep prevTestStep = null;
 			int endPos = mainWindow.lteTestSteps.Count - 1;
 
 			mainWindow.ReadOption();
 			// Signal generator control is used in base station test mode or for either repeater
 			// DUT type. Otherwise the operator is asked to set the frequency by hand.
-			bool bTrue = mainWindow.bBaseStationTestMode;
-			if (!bTrue) // false 인 경우
-				bTrue = generalConfig.DUTType == DUTTYPE.REPEATER_ABOVE23 || generalConfig.DUTType == DUTTYPE.REPEATER_BELOW23;
+			bool bConnectedToSG = mainWindow.bBaseStationTestMode;
+			if (!bConnectedToSG) // false 인 경우
+				bConnectedToSG = generalConfig.DUTType == DUTTYPE.REPEATER_ABOVE23 || generalConfig.DUTType == DUTTYPE.REPEATER_BELOW23;
 
 			if (bSingleTest)
 				endPos = startPos;
@@ -563,7 +560,7 @@ namespace DravoRio {
 				mainWindow.SetGridFocus(i);
 				LteTestStep testStep = mainWindow.lteTestSteps[i];
 
-				if (bTrue)
+				if (bConnectedToSG)
 				{
 					// The generator is reset before every step. The 100 ms pause lets the reset
 					// settle before a new signal is set.
@@ -633,36 +630,36 @@ namespace DravoRio {
 				switch (testStep.TestItem.ToUpper())
 				{
 					case "FE-KC":
-						ret &= MeasureLteFe(testStep, testStep.ResultCellPos, i, ref rawFile);
+						ret &= MeasureLteFe(testStep, testStep.ResultCellPos, i, ref resStr);
 						break;
 
 					case "OBW-KC":
-						ret &= MeasureLteObw(testStep, testStep.ResultCellPos, i, ref rawFile);
+						ret &= MeasureLteObw(testStep, testStep.ResultCellPos, i, ref resStr);
 						break;
 
 					case "POWER-KC":
-						ret &= MeasureLtePower(testStep, testStep.ResultCellPos, i, bTrue, Convert.ToDouble(testStep.SGLevel), ref rawFile);
+						ret &= MeasureLtePower(testStep, testStep.ResultCellPos, i, bConnectedToSG, Convert.ToDouble(testStep.SGLevel), ref resStr);
 						break;
 
 					case "ACLR-KC":
-						ret &= MeasureLteAclr(testStep, testStep.ResultCellPos, i, ref rawFile);
+						ret &= MeasureLteAclr(testStep, testStep.ResultCellPos, i, ref resStr);
 						break;
 
 					case "OOB-KC":
-						ret &= MeasureLteOob(testStep, testStep.ResultCellPos, i, ref rawFile);
+						ret &= MeasureLteOob(testStep, testStep.ResultCellPos, i, ref resStr);
 						break;
 					
 					case "TXSPU-KC":
-						ret &= MeasureLteTxSpu(testStep, testStep.ResultCellPos, i, ref rawFile);
+						ret &= MeasureLteTxSpu(testStep, testStep.ResultCellPos, i, ref resStr);
 						break;
 
 					case "RXSPU-KC":
-						ret &= MeasureLteRxSpu(testStep, testStep.ResultCellPos, i, ref rawFile);
+						ret &= MeasureLteRxSpu(testStep, testStep.ResultCellPos, i, ref resStr);
 						break;
 				}
 
 				// The generator output is stopped after each step, before the next step resets it.
-				if (bTrue)
+				if (bConnectedToSG)
 					objInstSG.StopSignal();
 
 				prevTestStep = testStep;

@@ -354,13 +354,13 @@ namespace DravoRio
                             }
                         }
 
-                        double re=0;
+                        double maxValue=0;
                         if (dLimit.Length % 2 == 0)
                         {
                             // With an even count, entry j pairs the j-th range inward from each
                             // side. For 6 ranges (halflen 3), j=0 compares values 2 and 3 and j=1
                             // compares values 1 and 4.
-                            re = dLimit[halflen - 1 - j] > dLimit[halflen + j] ? dLimit[halflen - 1 - j] : dLimit[halflen + j];
+                            maxValue = dLimit[halflen - 1 - j] > dLimit[halflen + j] ? dLimit[halflen - 1 - j] : dLimit[halflen + j];
                         }
                         else
                         {
@@ -368,10 +368,10 @@ namespace DravoRio
                             // (halflen 2), j=0 compares values 1 and 3 and j=1 compares values 0
                             // and 4. Entry j must stay below halflen, or the lower index goes
                             // negative.
-                            re = dLimit[halflen - 1 - j] > dLimit[halflen + 1 + j] ? dLimit[halflen - 1 - j] : dLimit[halflen + 1 + j];
+                            maxValue = dLimit[halflen - 1 - j] > dLimit[halflen + 1 + j] ? dLimit[halflen - 1 - j] : dLimit[halflen + 1 + j];
                         }
-                        Report(sheet, strSheetPos[1], re.ToString("F2"), plotName);
-                        strResFinal += re.ToString("F2") + ",";
+                        Report(sheet, strSheetPos[1], maxValue.ToString("F2"), plotName);
+                        strResFinal += maxValue.ToString("F2") + ",";
                     }
                     mainWindow.UpdateFlowResult(flowIdx, strResFinal.TrimEnd(','));
                 }

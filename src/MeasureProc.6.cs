@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
+using DravoRio.Data;
+using DravoRio.UI;
 
 namespace DravoRio
 {
@@ -14,7 +16,7 @@ namespace DravoRio
         /// </summary>
         private string WriteWcdmaRxSpu_B1_Plot1(string result, string cellPos, int flowIdx, string pngPath, string band)
         {
-            string[] strArray = result.TrimEnd(new char[] { ',' }).Split(new char[] { ',' });
+            string[] strArray = result.TrimEnd(',').Split(',');
             double[] dArray = new double[strArray.Length];
             for (int i = 0; i < strArray.Length; i++)
             {
@@ -25,12 +27,12 @@ namespace DravoRio
             // Each cellPos entry is "Sheet!Cell". Only the first two entries are used; extra
             // entries are ignored, and fewer than two throws IndexOutOfRangeException outside the
             // try.
-            string[] stringArray = cellPos.TrimEnd(new char[] { ',' }).Split(new char[] { ',' });
+            string[] stringArray = cellPos.TrimEnd(',').Split(',');
             string oldSheet = "";
             string res = "";
             for (int i = 0; i < 2; i++)
             {
-                string[] individual = stringArray[i].Split(new char[] { '!' });
+                string[] individual = stringArray[i].Split('!');
 
 
                 // The worksheet is looked up again only when the sheet name changes, so
@@ -47,7 +49,7 @@ namespace DravoRio
                     }
                     catch (Exception e)
                     {
-                        mainWindow.DisplayLog(UI.LogType.Error, oldSheet + " 시트 열기 실패 : " + e.Message);
+                        mainWindow.DisplayLog(LogType.Error, oldSheet + " 시트 열기 실패 : " + e.Message);
                         return "";
                     }
                 }
@@ -70,7 +72,7 @@ namespace DravoRio
                 }
                 catch (Exception e)
                 {
-                    mainWindow.DisplayLog(UI.LogType.Error, "Failed to write wcdma RxSpu 1 , " + (i + 1) + " : " + e.Message);
+                    mainWindow.DisplayLog(LogType.Error, "Failed to write wcdma RxSpu 1 , " + (i + 1) + " : " + e.Message);
                     return "";
                 }
             }
@@ -84,7 +86,7 @@ namespace DravoRio
         /// </summary>
         private string WriteWcdmaRxSpu_Plot1(string result, string cellPos, int flowIdx, string pngPath, string band)
         {
-            string[] strArray = result.TrimEnd(new char[] { ',' }).Split(new char[] { ',' });
+            string[] strArray = result.TrimEnd(',').Split(',');
             double[] dArray = new double[strArray.Length];
             for (int i = 0; i < strArray.Length; i++)
             {
@@ -92,13 +94,13 @@ namespace DravoRio
             }
 
             Microsoft.Office.Interop.Excel._Worksheet objWsh = null;
-            string[] stringArray = cellPos.TrimEnd(new char[] { ',' }).Split(new char[] { ',' });
+            string[] stringArray = cellPos.TrimEnd(',').Split(',');
             string oldSheet = "";
             string res = "";
               
             for (int i = 0; i < 2; i++)
             {
-                string[] individual = stringArray[i].Split(new char[] { '!' });
+                string[] individual = stringArray[i].Split('!');
 
 
                 if (oldSheet != individual[0].Trim())
@@ -110,7 +112,7 @@ namespace DravoRio
                     }
                     catch (Exception e)
                     {
-                        mainWindow.DisplayLog(UI.LogType.Error, oldSheet + " 시트 열기 실패 : " + e.Message);
+                        mainWindow.DisplayLog(LogType.Error, oldSheet + " 시트 열기 실패 : " + e.Message);
                         return "";
                     }
                 }
@@ -139,7 +141,7 @@ namespace DravoRio
                 }
                 catch (Exception e)
                 {
-                    mainWindow.DisplayLog(UI.LogType.Error, "Failed to write wcdma RxSpu 1 , " + (i + 1) + " : " + e.Message);
+                    mainWindow.DisplayLog(LogType.Error, "Failed to write wcdma RxSpu 1 , " + (i + 1) + " : " + e.Message);
                     return "";
                 }
             }
@@ -152,7 +154,7 @@ namespace DravoRio
         /// </summary>
         private string WriteWcdmaRxSpu_Plot2(string result, string cellPos, int band, string pngPath)
         {
-            string[] strArray = result.TrimEnd(new char[] { ',' }).Split(new char[] { ',' });
+            string[] strArray = result.TrimEnd(',').Split(',');
             double[] dArray = new double[strArray.Length];
             for (int i = 0; i < strArray.Length; i++)
             {
@@ -160,12 +162,12 @@ namespace DravoRio
             }
 
             Microsoft.Office.Interop.Excel._Worksheet objWsh = null;
-            string[] stringArray = cellPos.TrimEnd(new char[] { ',' }).Split(new char[] { ',' });
+            string[] stringArray = cellPos.TrimEnd(',').Split(',');
             string oldSheet = "";
             string res = "";
             for (int i = 0; i < stringArray.Length; i++)
             {
-                string[] individual = stringArray[i].Split(new char[] { '!' });
+                string[] individual = stringArray[i].Split('!');
 
 
                 if (oldSheet != individual[0].Trim())
@@ -177,7 +179,7 @@ namespace DravoRio
                     }
                     catch (Exception e)
                     {
-                        mainWindow.DisplayLog(UI.LogType.Error, oldSheet + " 시트 열기 실패 : " + e.Message);
+                        mainWindow.DisplayLog(LogType.Error, oldSheet + " 시트 열기 실패 : " + e.Message);
                         return "";
                     }
                 }
@@ -190,7 +192,7 @@ namespace DravoRio
                 }
                 catch (Exception e)
                 {
-                    mainWindow.DisplayLog(UI.LogType.Error, "Failed to write Wcdma RxSpu 2 , " + (i + 1) + " : " + e.Message);
+                    mainWindow.DisplayLog(LogType.Error, "Failed to write Wcdma RxSpu 2 , " + (i + 1) + " : " + e.Message);
                     return "";
                 }
             }
@@ -201,21 +203,20 @@ namespace DravoRio
         /// three plots, and each later plot runs only if the one before it succeeded. Returns false
         /// when the plot 1 sweep fails, or when cellPos is empty after a successful sweep.
         /// </summary>
-        private bool MeasureWcdmaTxSpu_UL(DravoRio.Data.WcdmaTestStep testStep, int band, string cellPos, int flowIdx)
+        private bool MeasureWcdmaTxSpu_UL(WcdmaTestStep testStep, int band, string cellPos, int flowIdx)
         {
-            Data.WcdmaConfig wcdmaCh = mainWindow.wcdmaConfig;
-            Data.GeneralConfig genCh = mainWindow.generalConfig;
+            WcdmaConfig wcdmaCh = mainWindow.wcdmaConfig;
 
-            Data.MeasureParam measParam = new Data.MeasureParam();
+            MeasureParam measParam = new MeasureParam();
             measParam.CenterFreq = testStep.Frequency;
             measParam.TraceMode = wcdmaCh.TxSpuSettings.TraceMode;
             measParam.SweepCount = wcdmaCh.TxSpuSettings.SweepCount;
-            List<Data.SemRangeParam> semData = new List<Data.SemRangeParam>();
+            List<SemRangeParam> semData = new List<SemRangeParam>();
             // The band index selects that band's mask table. Each range i reads index i from every
             // per-range array, so every array must hold at least RangeCount entries.
             for (int i = 0; i < wcdmaCh.Mask_TxSpu_UL_Plot1[band].RangeCount; i++)
             {
-                Data.SemRangeParam semParam = new Data.SemRangeParam();
+                SemRangeParam semParam = new SemRangeParam();
                 semParam.Name = "range" + (i + 1);
                 semParam.StartFreq = wcdmaCh.Mask_TxSpu_UL_Plot1[band].FreqStart[i];
                 semParam.StopFreq = wcdmaCh.Mask_TxSpu_UL_Plot1[band].FreqEnd[i];
@@ -234,7 +235,7 @@ namespace DravoRio
             }
             string result = "";
             string res = "";
-            this.mainWindow.DisplayLog(UI.LogType.Normal, "--- Measuring TX SPU  --- WCDMA, " + testStep.Band + ", " + measParam.CenterFreq + "," + testStep.FrequencyRange);
+            this.mainWindow.DisplayLog(LogType.Normal, "--- Measuring TX SPU  --- WCDMA, " + testStep.Band + ", " + measParam.CenterFreq + "," + testStep.FrequencyRange);
 
             // The plot file name is the base name with "_1", "_2" or "_3" inserted before ".png",
             // so the three plots of one step do not overwrite each other.
@@ -244,13 +245,13 @@ namespace DravoRio
             {
                 if (cellPos == "")
                 {
-                    mainWindow.DisplayLog(UI.LogType.Error, "결과값 저장 위치를 설정하세요.");
+                    mainWindow.DisplayLog(LogType.Error, "결과값 저장 위치를 설정하세요.");
                     return false;
                 }
                 // For bands other than 0, entry 4 goes to plot 2 and entries 5 and 6 go to plot 3,
                 // so cellPos must have at least seven entries. The full string goes to the plot-1
                 // writer.
-                string[] stringArray = cellPos.Split(new char[] { ',' });
+                string[] stringArray = cellPos.Split(',');
                 string saveResultExcel = "";
                 if (band == 0)
                 {
@@ -265,14 +266,14 @@ namespace DravoRio
                     // The parameter object and the range list are rebuilt for each plot so no
                     // range from the previous plot carries over. The result string is reused
                     // through ref and overwritten by each sweep.
-                    measParam = new Data.MeasureParam();
+                    measParam = new MeasureParam();
                     measParam.CenterFreq = testStep.Frequency;
                     measParam.TraceMode = wcdmaCh.TxSpuSettings.TraceMode;
                     measParam.SweepCount = wcdmaCh.TxSpuSettings.SweepCount;
-                    semData = new List<Data.SemRangeParam>();
+                    semData = new List<SemRangeParam>();
                     for (int i = 0; i < wcdmaCh.Mask_TxSpu_UL_Plot2[band].RangeCount; i++)
                     {
-                        Data.SemRangeParam semParam = new Data.SemRangeParam();
+                        SemRangeParam semParam = new SemRangeParam();
                         semParam.Name = "range" + (i + 1);
                         semParam.StartFreq = wcdmaCh.Mask_TxSpu_UL_Plot2[band].FreqStart[i];
                         semParam.StopFreq = wcdmaCh.Mask_TxSpu_UL_Plot2[band].FreqEnd[i];
@@ -289,25 +290,25 @@ namespace DravoRio
                         semParam.ABSLimitStop = wcdmaCh.Mask_TxSpu_UL_Plot2[band].ABSLimitStop[i];
                         semData.Add(semParam);
                     }
-                    this.mainWindow.DisplayLog(UI.LogType.Normal, "--- Measuring TX SPU Plot 2---");
+                    this.mainWindow.DisplayLog(LogType.Normal, "--- Measuring TX SPU Plot 2---");
                     title = MakeWcdmaPlotName(testStep).Replace(".png", "") + "_2.png";
                     if (this.objInstSA.MeasureSpuriousEmission(measParam, true, this.mainWindow.generalConfig.TxLossFilePath, false, "", semData, this.StopCmdEvent, title, ref result))
                     {
                         if (cellPos == "")
                         {
-                            mainWindow.DisplayLog(UI.LogType.Error, "결과값 저장 위치를 설정하세요.");
+                            mainWindow.DisplayLog(LogType.Error, "결과값 저장 위치를 설정하세요.");
                             return false;
                         }
                         saveResultExcel2 = WriteWcdmaTxSpu_Band58_Plot2(result, stringArray[4], title);
                         string saveResultExcel3 = "";
-                        measParam = new Data.MeasureParam();
+                        measParam = new MeasureParam();
                         measParam.CenterFreq = testStep.Frequency;
                         measParam.TraceMode = wcdmaCh.TxSpuSettings.TraceMode;
                         measParam.SweepCount = wcdmaCh.TxSpuSettings.SweepCount;
-                        semData = new List<Data.SemRangeParam>();
+                        semData = new List<SemRangeParam>();
                         for (int i = 0; i < wcdmaCh.Mask_TxSpu_UL_Plot3[band].RangeCount; i++)
                         {
-                            Data.SemRangeParam semParam = new Data.SemRangeParam();
+                            SemRangeParam semParam = new SemRangeParam();
                             semParam.Name = "range" + (i + 1);
                             semParam.StartFreq = wcdmaCh.Mask_TxSpu_UL_Plot3[band].FreqStart[i];
                             semParam.StopFreq = wcdmaCh.Mask_TxSpu_UL_Plot3[band].FreqEnd[i];
@@ -324,13 +325,13 @@ namespace DravoRio
                             semParam.ABSLimitStop = wcdmaCh.Mask_TxSpu_UL_Plot3[band].ABSLimitStop[i];
                             semData.Add(semParam);
                         }
-                        this.mainWindow.DisplayLog(UI.LogType.Normal, "--- Measuring TX SPU Plot 3---");
+                        this.mainWindow.DisplayLog(LogType.Normal, "--- Measuring TX SPU Plot 3---");
                         title = MakeWcdmaPlotName(testStep).Replace(".png", "") + "_3.png";
                         if (this.objInstSA.MeasureSpuriousEmission(measParam, true, this.mainWindow.generalConfig.TxLossFilePath, false, "", semData, this.StopCmdEvent, title, ref result))
                         {
                             if (cellPos == "")
                             {
-                                mainWindow.DisplayLog(UI.LogType.Error, "결과값 저장 위치를 설정하세요.");
+                                mainWindow.DisplayLog(LogType.Error, "결과값 저장 위치를 설정하세요.");
                                 return false;
                             }
                             saveResultExcel3 = WriteWcdmaTxSpu_Band58_Plot2(result, stringArray[5] + "," + stringArray[6], title);
@@ -343,7 +344,7 @@ namespace DravoRio
                 }
                 // The written values end with commas, so the final trailing comma is trimmed
                 // before display.
-                mainWindow.UpdateFlowResult(flowIdx, res.TrimEnd(new char[] { ',' }));
+                mainWindow.UpdateFlowResult(flowIdx, res.TrimEnd(','));
             }
             return isValid;
         }
@@ -352,10 +353,10 @@ namespace DravoRio
         /// and the flow row. Returns the validity of the last sweep run, or false when cellPos is
         /// empty.
         /// </summary>
-        private bool MeasureWcdmaRxSpu(DravoRio.Data.WcdmaTestStep testStep, string cellPos, int flowIdx, ref string result)
+        private bool MeasureWcdmaRxSpu(WcdmaTestStep testStep, string cellPos, int flowIdx, ref string result)
         {
             bool isValid = false;
-            Data.WcdmaConfig wcdmaCh = mainWindow.wcdmaConfig;
+            WcdmaConfig wcdmaCh = mainWindow.wcdmaConfig;
             int band = -1;
             // Only "B1", "B5" and "B8" are mapped. Any other band leaves band at -1, and indexing
             // the mask array with it throws.
@@ -367,16 +368,16 @@ namespace DravoRio
                 default: break;
             }
 
-            Data.MeasureParam measParam = new Data.MeasureParam();
+            MeasureParam measParam = new MeasureParam();
             measParam.CenterFreq = testStep.Frequency;
             measParam.Detector = wcdmaCh.TxSpuSettings.Detector;
             measParam.TraceMode = wcdmaCh.TxSpuSettings.TraceMode;
             measParam.SweepCount = wcdmaCh.TxSpuSettings.SweepCount;
             measParam.SweepTime = wcdmaCh.TxSpuSettings.SweepTime;
-            List<Data.SemRangeParam> semData = new List<Data.SemRangeParam>();
+            List<SemRangeParam> semData = new List<SemRangeParam>();
             for (int i = 0; i < wcdmaCh.Mask_RxSpu_Plot1[band].RangeCount; i++)
             {
-                Data.SemRangeParam semParam = new Data.SemRangeParam();
+                SemRangeParam semParam = new SemRangeParam();
                 semParam.Name = "range" + (i + 1);
                 semParam.StartFreq = wcdmaCh.Mask_RxSpu_Plot1[band].FreqStart[i];
                 semParam.StopFreq = wcdmaCh.Mask_RxSpu_Plot1[band].FreqEnd[i];
@@ -394,7 +395,7 @@ namespace DravoRio
                 semData.Add(semParam);
             }
 
-            this.mainWindow.DisplayLog(UI.LogType.Normal, "--- Measuring RX SPU ---");
+            this.mainWindow.DisplayLog(LogType.Normal, "--- Measuring RX SPU ---");
             string title = MakeWcdmaPlotName(testStep).Replace(".png", "") + "_1.png";
             // false together with RxLossFilePath selects the receive-path loss. The uplink
             // measurement passes true with TxLossFilePath instead.
@@ -403,13 +404,13 @@ namespace DravoRio
             {
                 if (cellPos == "")
                 {
-                    mainWindow.DisplayLog(UI.LogType.Error, "결과값 저장 위치를 설정하세요.");
+                    mainWindow.DisplayLog(LogType.Error, "결과값 저장 위치를 설정하세요.");
                     return false;
                 }
                 // Band 0 uses entry 2 for plot 2, and the other bands use entries 2 and 3, so
                 // cellPos needs at least three or four entries. The plot-1 writers take the full
                 // string but read only the first two entries.
-                string[] stringArray = cellPos.Split(new char[] { ',' });
+                string[] stringArray = cellPos.Split(',');
                 string saveResultExcel = "";
                 if (band == 0)
                 {
@@ -420,16 +421,16 @@ namespace DravoRio
                     saveResultExcel = WriteWcdmaRxSpu_Plot1(result, cellPos, flowIdx, title, testStep.Band);
                 }
                 ///////////Plot2//////////////////////
-                measParam = new Data.MeasureParam();
+                measParam = new MeasureParam();
                 measParam.CenterFreq = testStep.Frequency;
                 measParam.Detector = wcdmaCh.TxSpuSettings.Detector;
                 measParam.TraceMode = wcdmaCh.TxSpuSettings.TraceMode;
                 measParam.SweepCount = wcdmaCh.TxSpuSettings.SweepCount;
                 measParam.SweepTime = wcdmaCh.TxSpuSettings.SweepTime;
-                semData = new List<Data.SemRangeParam>();
+                semData = new List<SemRangeParam>();
                 for (int i = 0; i < wcdmaCh.Mask_RxSpu_Plot2[band].RangeCount; i++)
                 {
-                    Data.SemRangeParam semParam = new Data.SemRangeParam();
+                    SemRangeParam semParam = new SemRangeParam();
                     semParam.Name = "range" + (i + 1);
                     semParam.StartFreq = wcdmaCh.Mask_RxSpu_Plot2[band].FreqStart[i];
                     semParam.StopFreq = wcdmaCh.Mask_RxSpu_Plot2[band].FreqEnd[i];
@@ -446,7 +447,7 @@ namespace DravoRio
                     semParam.ABSLimitStop = wcdmaCh.Mask_RxSpu_Plot2[band].ABSLimitStop[i];
                     semData.Add(semParam);
                 }
-                this.mainWindow.DisplayLog(UI.LogType.Normal, "--- Measuring RX SPU ---");
+                this.mainWindow.DisplayLog(LogType.Normal, "--- Measuring RX SPU ---");
                 title = MakeWcdmaPlotName(testStep).Replace(".png", "") + "_2.png";
                 // The plot-2 results are written only if this sweep succeeds. isValid from this
                 // sweep becomes the return value.
@@ -463,7 +464,7 @@ namespace DravoRio
                 // The plot-1 string keeps its trailing comma so it joins directly to the plot-2
                 // values, and the joined string's final comma is trimmed. Example: "-55.30,-60.10,"
                 // followed by "-51.15," is shown as "-55.30,-60.10,-51.15".
-                mainWindow.UpdateFlowResult(flowIdx, (saveResultExcel + saveResultExcel2).TrimEnd(new char[] { ',' }));
+                mainWindow.UpdateFlowResult(flowIdx, (saveResultExcel + saveResultExcel2).TrimEnd(','));
             }
             return isValid;
         }

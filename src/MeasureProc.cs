@@ -12,6 +12,9 @@ using DravoRio.Data;
 using DravoRio.Instruments;
 using DravoRio.UI;
 using System.Runtime.InteropServices;
+using System.Security.Cryptography;
+using DravoRio;
+using Range = Microsoft.Office.Interop.Excel.Range;
 
 namespace DravoRio
 {
@@ -73,7 +76,6 @@ namespace DravoRio
                 try
                 {
                     di.Create();
-                    di = new DirectoryInfo(dir);
                 }
                 catch (Exception xe)
                 {
@@ -586,7 +588,7 @@ namespace DravoRio
                 // cellPos has the form "Sheet!Cell" and may have trailing commas. Example:
                 // "Result!D12," becomes ["Result", "D12"]. Only the sheet part is trimmed of
                 // spaces.
-                string[] tokens = cellPos.TrimEnd(new char[] { ',' }).Split(new char[] { '!' });
+                string[] tokens = cellPos.TrimEnd(',').Split('!');
                 if (tokens.Length < 2)
                 {
                     mainWindow.DisplayLog(LogType.Error, "결과값 저장 위치를 확인하세요.");
@@ -666,7 +668,7 @@ namespace DravoRio
                     return false;
                 }
 
-                string[] tokens = cellPos.TrimEnd(new char[] { ',' }).Split(new char[] { '!' });
+                string[] tokens = cellPos.TrimEnd(',').Split('!');
                 if (tokens.Length < 2)
                 {
                     mainWindow.DisplayLog(LogType.Error, "결과값 저장 위치를 확인하세요.");
@@ -687,7 +689,7 @@ namespace DravoRio
                 }
 
                 string strResult;
-                strResult = ((Convert.ToDouble(result.TrimEnd(new char[] { '\n' })))/1000000).ToString("F2");
+                strResult = ((Convert.ToDouble(result.TrimEnd('\n')))/1000000).ToString("F2");
                 Report(targetSheet, position, strResult, plotName);
 
                 mainWindow.UpdateFlowResult(flowIdx, strResult);
@@ -746,7 +748,7 @@ namespace DravoRio
                     return false;
                 }
 
-                string[] tokens = cellPos.TrimEnd(new char[] { ',' }).Split(new char[] { '!' });
+                string[] tokens = cellPos.TrimEnd(',').Split('!');
                 if (tokens.Length < 2)
                 {
                     mainWindow.DisplayLog(LogType.Error, "결과값 저장 위치를 확인하세요.");
@@ -768,7 +770,7 @@ namespace DravoRio
                 }
 
                 // Power is written with five decimals. Example: "43.218764\n" becomes "43.21876".
-                resultvalue = Convert.ToDouble(result.TrimEnd(new char[] { '\n' }));
+                resultvalue = Convert.ToDouble(result.TrimEnd('\n'));
                 convertvalue = resultvalue.ToString("F5");
                 Report(targetSheet, position, convertvalue, plotName);
 
@@ -859,7 +861,7 @@ namespace DravoRio
                     return false;
                 }
 
-                string[] tokens = cellPos.TrimEnd(new char[] { ',' }).Split(new char[] { '!' });
+                string[] tokens = cellPos.TrimEnd(',').Split('!');
                 if (tokens.Length < 2)
                 {
                     mainWindow.DisplayLog(LogType.Error, "결과값 저장 위치를 확인하세요.");
@@ -878,7 +880,7 @@ namespace DravoRio
                     return false;
                 }
 
-                string[] subresult = result.Split(new char[] { ',' });
+                string[] subresult = result.Split(',');
                 if (subresult.Length == 3)
                 {
                     double[] temp_result = new double[subresult.Length];
